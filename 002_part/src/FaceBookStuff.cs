@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Facebook.Unity;
+using SimpleJSON;
+
+/// <summary>
+/// On the main menu's Facebook canvas. When logged in, reads the app requests, game friends and
+/// invitable friends from the Graph into the lists the panel creators read, then builds the gift
+/// inbox.
+/// </summary>
+public class FaceBookStuff : MonoBehaviour {
+
+	/// <summary>
+	/// The request data: a gift sent to the receiver, or a friend asking the receiver to send one.
+	/// </summary>
+	public static string AppRequest_Gift1_DataInReceiveRequest = "Gift1Received";
+	public static string AppRequest_Gift1_DataInSentRequest = "Gift1Requested";
+
+	public static List<string> AppRequests_Gift1_Friend_Name = new List<string> ();
+	public static List<string> AppRequests_Gift1_Friend_ID = new List<string> ();
+	public static List<string> AppRequests_Gift1_Delete_ID = new List<string> ();
+	public static List<string> AppRequests_Gift1_Data = new List<string> ();
+
+	public static List<string> Game_Friend_Name = new List<string> ();
+	public static List<string> Game_Friend_ID = new List<string> ();
+	public static List<string> Invitable_Friend_Name = new List<string> ();
+	public static List<string> Invitable_Friend_ID = new List<string> ();
+
+	public static JSONNode GameFriendsJSON, InvitableFriendsJSON;
+
+	void Start () {
+		// The lists are static, so a second menu visit starts them again.
+		AppRequests_Gift1_Friend_Name.Clear ();
+		AppRequests_Gift1_Friend_ID.Clear ();
+		AppRequests_Gift1_Delete_ID.Clear ();
+		AppRequests_Gift1_Data.Clear ();
+		Game_Friend_Name.Clear ();
+		Game_Friend_ID.Clear ();
+		Invitable_Friend_Name.Clear ();
+		Invitable_Friend_ID.Clear ();
+		FacebookScreenRequestPanelCreator.InboxPanels.Clear ();
+		FacebookScreenRequestPanelCreator.InboxPanels_data.Clear ();
+		FacebookRequestConstants.numOfGameFriends = 0;
+		FacebookRequestConstants.numOfTotalFriends = 0;
+
+		if (FB.IsLoggedIn) {
+			FB.API ("/me/friends", HttpMethod.GET, GameFriendsCallback);
+			FB.API ("/me/invitable_friends", HttpMethod.GET, InvitableFriendsCallback);
+			FB.API ("/me/apprequests", HttpMethod.GET, AppRequestsCallback);
+		}
+	}
+
+	void GameFriendsCallback(IGraphResult result) {
+		if (!string.IsNullOrEmpty (result.Error)) {
+			Debug.Log (result.Error);
+			return;
+		}
+		GameFriendsJSON = JSONNode.Parse (result.RawResult);
+		JSONNode friends = GameFriendsJSON ["data"];
+		for (int i = 0; i < friends.Count; i++) {
+			Game_Friend_Name.Add (friends [i] ["name"]);
+			Game_Friend_ID.Add (friends [i] ["id"]);
+		}
+		FacebookRequestConstants.numOfGameFriends = friends.Count;
+	}
+
+	void InvitableFriendsCallback(IGraphResult result) {
+		if (!string.IsNullOrEmpty (result.Error)) {
+			Debug.Log (result.Error);
+			return;
+		}
+		InvitableFriendsJSON = JSONNode.Parse (result.RawResult);
+		JSONNode friends = InvitableFriendsJSON ["data"];
+		for (int i = 0; i < friends.Count; i++) {
+			Invitable_Friend_Name.Add (friends [i] ["name"]);
+			Invitable_Friend_ID.Add (friends [i] ["id"]);
+		}
+		FacebookRequestConstants.numOfTotalFriends = friends.Count;
+	}
+
+	void AppRequestsCallback(IGraphResult result) {
+		if (!string.IsNullOrEmpty (result.Error)) {
+			Debug.Log (result.Error);
+			return;
+		}
+		JSONNode requests = JSONNode.Parse (result.RawResult) ["data"];
+		for (int i = 0; i < requests.Count; i++) {
+			AppRequests_Gift1_Friend_Name.Add (requests [i] ["from"] ["name"]);
+			AppRequests_Gift1_Friend_ID.Add (requests [i] ["from"] ["id"]);
+			AppRequests_Gift1_Delete_ID.Add (requests [i] ["id"]);
+			AppRequests_Gift1_Data.Add (requests [i] ["data"]);
+		}
+		FacebookScreenRequestPanelCreator.populateList ();
+	}
+}

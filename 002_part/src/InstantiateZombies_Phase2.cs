@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps zombies coming around the pickup in Phase 2. Zombie removes those left 25 units behind and
+/// lowers ZombiesInstantiated, so new ones take their place.
+/// </summary>
+public class InstantiateZombies_Phase2 : MonoBehaviour {
+
+	public static GameObject PickUp;
+	public static int ZombiesInstantiated;
+	public int MaxZombies = 6;
+	public float SpawnDelay = 1.5f;
+	public float SpawnDistance = 15f;
+	float timer;
+
+	void Start () {
+		// A new round: Phase 2, nothing carried over from a game over or a pause.
+		GlobalVariables.Phase = 2;
+		GlobalVariables.GameOver = false;
+		GlobalVariables.GamePause = false;
+		GlobalVariables.Pause = false;
+		ZombiesInstantiated = 0;
+		PickUp = GameObject.Find ("PickUp");
+	}
+
+	void Update () {
+		if (GlobalVariables.GamePause || GlobalVariables.GameOver)
+			return;
+		timer += Time.deltaTime;
+		if (timer >= SpawnDelay && ZombiesInstantiated < MaxZombies) {
+			timer = 0;
+			// Ahead of the pickup and to one side, so the zombie runs at it as it passes.
+			Vector3 side = PickUp.transform.right * Random.Range (-SpawnDistance, SpawnDistance);
+			Vector3 position = PickUp.transform.position + PickUp.transform.forward * SpawnDistance + side;
+			GameObject zombie = Instantiate (Resources.Load ("Zombie" + Random.Range (1, 8)) as GameObject, position, Quaternion.identity);
+			GlobalVariables.InstantiatedZombiesOnField.Add (zombie);
+			ZombiesInstantiated++;
+		}
+	}
+}
