@@ -7,6 +7,12 @@ public static partial class Scenes
 {
 	static void RegisterPrefabs()
 	{
+		// The zombies of Phase 1 and Phase 2, on layer 8 where the shots look for them.
+		for (int i = 1; i <= 8; i++)
+		{
+			string name = i < 8 ? "Zombie" + i : "GhostZombie";
+			Engine.RegisterPrefab(name, () => Obj(name, null, typeof(Animator), typeof(Rigidbody), typeof(Zombie)).Tagged(name).Layer(8).Sphere(1f));
+		}
 		Engine.RegisterPrefab("allfont", () => new Font { name = "allfont" });
 		Engine.RegisterPrefab("RequestPanel", () =>
 		{

@@ -10,10 +10,11 @@ public static partial class Scenes
 	public static void Register()
 	{
 		Engine.RegisterScene("MainMenu", MainMenu);
-		Engine.RegisterScene("Phase1", () => { });
-		Engine.RegisterScene("Phase1_End", () => { });
-		Engine.RegisterScene("Phase2", () => { });
+		Engine.RegisterScene("Phase1", Phase1);
+		Engine.RegisterScene("Phase1_End", Phase1_End);
+		Engine.RegisterScene("Phase2", Phase2);
 		RegisterPrefabs();
+		Phase1Prefabs();
 	}
 
 	/// <summary>
