@@ -24,6 +24,7 @@ public class AdMobManager : MonoBehaviour {
 		// Use this for initialization
     	void Start () {
 		RequestInterstitial ();
+		RequestRewardBasedVideo ();
     }
 
 

@@ -126,6 +126,12 @@ public class ButtonFunctions : MonoBehaviour {
 		}
 		// The slider uses 0-100 and the setting uses 0-1, so 0.5 shows as 50.
 		SensitivitySlider.GetComponent<Slider> ().value = GlobalVariables.ControlSensitivity * 100;
+
+		// Phase 1's Facebook button came here to open the Facebook canvas.
+		if (GlobalVariables.OpenFacebook_InGame) {
+			GlobalVariables.OpenFacebook_InGame = false;
+			FacebookCanvas.GetComponent<Canvas> ().enabled = true;
+		}
 	}
 	
 	// Update is called once per frame

@@ -50,6 +50,7 @@ public static class FacebookRequestConstants {
 					Debug.Log (sent.Error);
 					return;
 				}
+				RequestSentTo_GameFriends.Add (panel.FacebookUserId2);
 				FB.API ("/" + panel.FacebookObjectId2, HttpMethod.DELETE, result => {
 					if (!string.IsNullOrEmpty (result.Error)) {
 						Debug.Log (result.Error);

@@ -151,6 +151,14 @@ namespace UnityEngine
 			try { build(); } finally { building = false; }
 			foreach (MonoBehaviour b in behaviours.ToList())
 				if (!b.destroyed && b.gameObject.activeInHierarchy) Awake(b);
+			Visible(Objects.ToList());
+		}
+
+		/// <summary>Renderers that start out active are visible from the start, as are those of a new copy.</summary>
+		static void Visible(IEnumerable<GameObject> objects)
+		{
+			foreach (GameObject g in objects.Where(o => o.activeInHierarchy && o.GetComponent<Renderer>() != null).ToList())
+				SendToAll(g, "OnBecameVisible", null);
 		}
 
 		internal static void RequestScene(string name)
@@ -187,6 +195,7 @@ namespace UnityEngine
 			copy.name = source.name + "(Clone)";
 			foreach (GameObject g in copy.transform.Subtree().Where(x => x.activeInHierarchy).ToList())
 				foreach (MonoBehaviour b in g.GetComponents<MonoBehaviour>()) Awake(b);
+			Visible(copy.transform.Subtree());
 			return copy;
 		}
 
@@ -291,7 +300,7 @@ namespace UnityEngine
 			{
 				case WaitForSeconds _: return Time.time >= co.waitUntil - 1e-5f;
 				case Coroutine c: return c.done;
-				case WWW www: return www.isDone;
+				case WWW www: return www.Finish();
 				case AsyncOperation op: return op.isDone;
 				default: return FrameCount > co.waitFrame;
 			}

@@ -221,13 +221,29 @@ namespace UnityEngine
 		readonly Task<byte[]> download;
 		public readonly string url;
 
+		/// <summary>Hosts that could not be reached in this run; like a resolver's negative cache, they fail at once.</summary>
+		static readonly System.Collections.Concurrent.ConcurrentDictionary<string, Exception> unreachable = new System.Collections.Concurrent.ConcurrentDictionary<string, Exception>();
+
 		public WWW(string url)
 		{
 			this.url = url;
-			download = client.GetByteArrayAsync(url);
+			string host = new Uri(url).Authority;
+			download = unreachable.TryGetValue(host, out Exception e) ? Task.FromException<byte[]>(e) : Get(url, host);
+		}
+
+		static async Task<byte[]> Get(string url, string host)
+		{
+			try { return await client.GetByteArrayAsync(url); }
+			catch (HttpRequestException e) when (e.HttpRequestError == HttpRequestError.NameResolutionError || e.HttpRequestError == HttpRequestError.ConnectionError)
+			{
+				unreachable[host] = e;
+				throw;
+			}
 		}
 
 		public bool isDone => download.IsCompleted;
+		/// <summary>Frames run faster than real time, so a coroutine waiting on a download waits for it here.</summary>
+		internal bool Finish() { try { download.Wait(); } catch (AggregateException) { } return true; }
 		public string error => !download.IsCompleted ? null : download.IsFaulted ? download.Exception.InnerException.Message : download.IsCanceled ? "timed out" : null;
 		public byte[] bytes => download.IsCompletedSuccessfully ? download.Result : new byte[0];
 		public string text => System.Text.Encoding.UTF8.GetString(bytes);

@@ -1,0 +1,87 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class FacebookTests
+{
+	const string Graph = @"{
+ ""/me/apprequests"": {""data"": [
+  {""id"": ""req1"", ""from"": {""id"": ""u1"", ""name"": ""Ann Lee""}, ""data"": ""Gift1Received""},
+  {""id"": ""req2"", ""from"": {""id"": ""u2"", ""name"": ""Bob Ray""}, ""data"": ""Gift1Requested""},
+  {""id"": ""req3"", ""from"": {""id"": ""u3"", ""name"": ""Cid Moe""}, ""data"": ""Other""}]},
+ ""/me/friends"": {""data"": [{""id"": ""u1"", ""name"": ""Ann Lee""}, {""id"": ""u2"", ""name"": ""Bob Ray""}, {""id"": ""u3"", ""name"": ""Cid Moe""}]},
+ ""/me/invitable_friends"": {""data"": [INVITABLE]}
+}";
+
+	/// <summary>A menu start logged in to a Graph with three requests, three game friends and 24 invitable ones.</summary>
+	static void LoggedIn()
+	{
+		Launch.FreshInstall(null);
+		string invitable = string.Join(",", Enumerable.Range(0, 24).Select(i => "{\"id\": \"inv" + i + "\", \"name\": \"Invitable " + i + "\", \"picture\": {\"data\": {\"url\": \"http://localhost:9/" + i + "\"}}}"));
+		File.WriteAllText("facebook.json", Graph.Replace("INVITABLE", invitable));
+		Launch.Relaunch();
+		Launch.Run("wait 1");
+	}
+
+	[Fact]
+	public void TheInboxHasARowForEachReceivedGiftAndEachAskWithPictures()
+	{
+		LoggedIn();
+		Assert.Equal(new[] { "Gift1Received", "SendGift1" }, FacebookScreenRequestPanelCreator.InboxPanels_data);
+		Assert.Equal("Ann Lee", Launch.Get<Text>("FacebookUserNameText").text);
+		Assert.Equal("Bob Ray", Launch.Get<Text>("FacebookUserNameText2").text);
+		Assert.Equal("Send Bag of GoldCoins", Launch.Get<Text>("FacebookUserItemText2").text);
+		Assert.NotNull(Launch.Get<Image>("FacebookUserImage").sprite);
+		Assert.NotNull(Launch.Get<Image>("FacebookUserImage2").sprite);
+		Launch.Run("send ButtonFunctions openFacebook_LowResources");
+		Assert.True(Launch.Get<Canvas>("FacebookCanvas").enabled);
+	}
+
+	[Fact]
+	public void AcceptingAGiftCreditsItDeletesTheRequestAndRemovesTheRow()
+	{
+		LoggedIn();
+		Launch.Run("click AcceptButton", "frames 1");
+		Assert.Equal(50, PlayerPrefs.GetInt("GoldGained"));
+		Assert.DoesNotContain("req1", File.ReadAllText("facebook.json"));
+		Assert.Null(Launch.Find("RequestPanel(Clone)"));
+		Assert.Equal(new[] { "SendGift1" }, FacebookScreenRequestPanelCreator.InboxPanels_data);
+	}
+
+	[Fact]
+	public void SendingARequestedGiftGoesToTheAskerAndRemovesTheAsk()
+	{
+		LoggedIn();
+		string printed = Launch.Printed("click SendButton", "frames 1");
+		Assert.Contains("to u2, data Gift1Received", printed);
+		Assert.DoesNotContain("req2", File.ReadAllText("facebook.json"));
+		Assert.Null(Launch.Find("SendRequestedItemPanel(Clone)"));
+		Assert.Equal(0, GlobalVariables.GoldGained);
+	}
+
+	[Fact]
+	public void TheFriendListsLeaveOutFriendsAlreadySentAndUncheckPastTwentyFive()
+	{
+		LoggedIn();
+		Launch.Run("click SendButton", "send FacebookCanvas populateGameFriendsLists", "send FacebookCanvas populateAllFriendsLists", "wait 2");
+		Assert.Equal(new[] { "Ann Lee", null, "Cid Moe" }, FacebookScreenSendPanelCreator.GameFriendsList.Select(r => r?.name));
+		Assert.Equal(26, FacebookScreenSendPanelCreator.AllFriendsList.Count(r => r != null));
+		Assert.True(Launch.Get<Toggle>("Invitable 23").isOn);
+		GameObject[] gameFriendsInAll = FacebookScreenSendPanelCreator.AllFriendsList.Skip(24).ToArray();
+		Assert.True(gameFriendsInAll[0].GetComponent<Toggle>().isOn);
+		Assert.False(gameFriendsInAll[2].GetComponent<Toggle>().isOn);
+		Assert.NotNull(Launch.Get<FriendListToggleScript>("Invitable 0").FriendImage.sprite);
+	}
+
+	[Fact]
+	public void TheSearchHidesFriendsWhoseNameLacksIt()
+	{
+		LoggedIn();
+		FacebookRequestController.searchString = "Bob";
+		Launch.Run("send FacebookCanvas populateGameFriendsLists", "wait 1");
+		Assert.True(Launch.Find("Bob Ray").activeSelf);
+		Assert.False(Launch.Find("Ann Lee").activeSelf);
+	}
+}
