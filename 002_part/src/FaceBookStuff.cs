@@ -51,31 +51,30 @@ public class FaceBookStuff : MonoBehaviour {
 	}
 
 	void GameFriendsCallback(IGraphResult result) {
-		if (!string.IsNullOrEmpty (result.Error)) {
-			Debug.Log (result.Error);
-			return;
-		}
-		GameFriendsJSON = JSONNode.Parse (result.RawResult);
-		JSONNode friends = GameFriendsJSON ["data"];
-		for (int i = 0; i < friends.Count; i++) {
-			Game_Friend_Name.Add (friends [i] ["name"]);
-			Game_Friend_ID.Add (friends [i] ["id"]);
-		}
-		FacebookRequestConstants.numOfGameFriends = friends.Count;
+		GameFriendsJSON = readFriends (result, Game_Friend_Name, Game_Friend_ID);
+		FacebookRequestConstants.numOfGameFriends = Game_Friend_ID.Count;
 	}
 
 	void InvitableFriendsCallback(IGraphResult result) {
+		InvitableFriendsJSON = readFriends (result, Invitable_Friend_Name, Invitable_Friend_ID);
+		FacebookRequestConstants.numOfTotalFriends = Invitable_Friend_ID.Count;
+	}
+
+	/// <summary>
+	/// Adds each friend's name and id to the lists; returns the whole answer, or null on an error.
+	/// </summary>
+	JSONNode readFriends(IGraphResult result, List<string> names, List<string> ids) {
 		if (!string.IsNullOrEmpty (result.Error)) {
 			Debug.Log (result.Error);
-			return;
+			return null;
 		}
-		InvitableFriendsJSON = JSONNode.Parse (result.RawResult);
-		JSONNode friends = InvitableFriendsJSON ["data"];
+		JSONNode answer = JSONNode.Parse (result.RawResult);
+		JSONNode friends = answer ["data"];
 		for (int i = 0; i < friends.Count; i++) {
-			Invitable_Friend_Name.Add (friends [i] ["name"]);
-			Invitable_Friend_ID.Add (friends [i] ["id"]);
+			names.Add (friends [i] ["name"]);
+			ids.Add (friends [i] ["id"]);
 		}
-		FacebookRequestConstants.numOfTotalFriends = friends.Count;
+		return answer;
 	}
 
 	void AppRequestsCallback(IGraphResult result) {
