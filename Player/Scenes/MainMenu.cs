@@ -17,13 +17,19 @@ public static partial class Scenes
 
 	static GameObject Weapon(string name, string tag, GameObject parent) => Obj(name, parent).Tagged(tag).Inactive();
 
+	/// <summary>The objects every scene with a HUD has: coroutines, click sound, analytics, ads.</summary>
+	static GoogleAnalyticsV3 Services()
+	{
+		Obj("StaticCoroutine", null, typeof(StaticCoroutine));
+		Obj("ButtonClickSound", null, typeof(AudioSource), typeof(ButtonClickSound));
+		Obj("AdMobManager", null, typeof(AdMobManager));
+		return Obj("GAv3", null, typeof(GoogleAnalyticsV3)).GetComponent<GoogleAnalyticsV3>();
+	}
+
 	static void MainMenu()
 	{
 		Obj("Main Camera", null, typeof(Camera), typeof(Screenie), typeof(CaptureSS)).Tagged("MainCamera");
-		Obj("StaticCoroutine", null, typeof(StaticCoroutine));
-		Obj("ButtonClickSound", null, typeof(AudioSource), typeof(ButtonClickSound));
-		GoogleAnalyticsV3 analytics = Obj("GAv3", null, typeof(GoogleAnalyticsV3)).GetComponent<GoogleAnalyticsV3>();
-		Obj("AdMobManager", null, typeof(AdMobManager));
+		GoogleAnalyticsV3 analytics = Services();
 
 		GameObject mainCanvas = CanvasObj("MainMenuCanvas", true);
 		TextObj("SkullsText", mainCanvas);

@@ -10,10 +10,7 @@ public static partial class Scenes
 {
 	static void Phase1()
 	{
-		Obj("StaticCoroutine", null, typeof(StaticCoroutine));
-		Obj("ButtonClickSound", null, typeof(AudioSource), typeof(ButtonClickSound));
-		GoogleAnalyticsV3 analytics = Obj("GAv3", null, typeof(GoogleAnalyticsV3)).GetComponent<GoogleAnalyticsV3>();
-		Obj("AdMobManager", null, typeof(AdMobManager));
+		GoogleAnalyticsV3 analytics = Services();
 		StatusAndStore();
 
 		// The pickup the player stands on: a zombie touching its front (climb) collider climbs it. ForZombie is
