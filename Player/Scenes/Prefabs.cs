@@ -5,6 +5,15 @@ using static SceneKit;
 
 public static partial class Scenes
 {
+	/// <summary>An inbox row: the friend's picture, name and item texts, and its button with image and text.</summary>
+	static (GameObject, Image, Text, Text, Button, Image, Text) InboxRow(string name, string buttonName, string suffix)
+	{
+		GameObject g = Obj(name);
+		GameObject button = Obj(buttonName, g, typeof(Button), typeof(Image));
+		return (g, Obj("FacebookUserImage" + suffix, g, typeof(Image)).GetComponent<Image>(), TextObj("FacebookUserNameText" + suffix, g),
+			TextObj("FacebookUserItemText" + suffix, g), button.GetComponent<Button>(), button.GetComponent<Image>(), TextObj(buttonName + "Text", button));
+	}
+
 	static void RegisterPrefabs()
 	{
 		// The zombies of Phase 1 and Phase 2, on layer 8 where the shots look for them.
@@ -16,30 +25,18 @@ public static partial class Scenes
 		Engine.RegisterPrefab("allfont", () => new Font { name = "allfont" });
 		Engine.RegisterPrefab("RequestPanel", () =>
 		{
-			GameObject g = Obj("RequestPanel");
+			var (g, image, name, item, button, buttonImage, buttonText) = InboxRow("RequestPanel", "AcceptButton", "");
 			RequestPanelScript r = g.AddComponent<RequestPanelScript>();
-			r.RequestPanel = g;
-			r.FacebookUserImage = Obj("FacebookUserImage", g, typeof(Image)).GetComponent<Image>();
-			r.FacebookUserNameText = TextObj("FacebookUserNameText", g);
-			r.FacebookUserItemText = TextObj("FacebookUserItemText", g);
-			GameObject accept = Obj("AcceptButton", g, typeof(Button), typeof(Image));
-			r.AcceptButton = accept.GetComponent<Button>();
-			r.AcceptButtonImage = accept.GetComponent<Image>();
-			r.AcceptButtonText = TextObj("AcceptButtonText", accept);
+			(r.RequestPanel, r.FacebookUserImage, r.FacebookUserNameText, r.FacebookUserItemText) = (g, image, name, item);
+			(r.AcceptButton, r.AcceptButtonImage, r.AcceptButtonText) = (button, buttonImage, buttonText);
 			return g;
 		});
 		Engine.RegisterPrefab("SendRequestedItemPanel", () =>
 		{
-			GameObject g = Obj("SendRequestedItemPanel");
+			var (g, image, name, item, button, buttonImage, buttonText) = InboxRow("SendRequestedItemPanel", "SendButton", "2");
 			SendRequestedItemScript r = g.AddComponent<SendRequestedItemScript>();
-			r.SendRequestedItemPanel = g;
-			r.FacebookUserImage2 = Obj("FacebookUserImage2", g, typeof(Image)).GetComponent<Image>();
-			r.FacebookUserNameText2 = TextObj("FacebookUserNameText2", g);
-			r.FacebookUserItemText2 = TextObj("FacebookUserItemText2", g);
-			GameObject send = Obj("SendButton", g, typeof(Button), typeof(Image));
-			r.SendButton = send.GetComponent<Button>();
-			r.SendButtonImage = send.GetComponent<Image>();
-			r.SendButtonText = TextObj("SendButtonText", send);
+			(r.SendRequestedItemPanel, r.FacebookUserImage2, r.FacebookUserNameText2, r.FacebookUserItemText2) = (g, image, name, item);
+			(r.SendButton, r.SendButtonImage, r.SendButtonText) = (button, buttonImage, buttonText);
 			return g;
 		});
 		Engine.RegisterPrefab("FriendListToggle", () =>

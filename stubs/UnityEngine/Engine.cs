@@ -71,11 +71,10 @@ namespace UnityEngine
 		{
 			if (building || prefabMode) return;
 			List<GameObject> after = g.transform.Subtree().Where(o => o.activeInHierarchy).ToList();
-			foreach (GameObject o in after.Except(before))
-			{
+			List<GameObject> shown = after.Except(before).ToList();
+			foreach (GameObject o in shown)
 				foreach (MonoBehaviour b in o.GetComponents<MonoBehaviour>()) Awake(b);
-				if (o.GetComponent<Renderer>() != null) SendToAll(o, "OnBecameVisible", null);
-			}
+			Visible(shown);
 			foreach (GameObject o in before.Except(after))
 			{
 				coroutines.RemoveAll(c => c.owner.gameObject == o);
@@ -154,7 +153,7 @@ namespace UnityEngine
 			Visible(Objects.ToList());
 		}
 
-		/// <summary>Renderers that start out active are visible from the start, as are those of a new copy.</summary>
+		/// <summary>Renderers of objects that become active, start out active or come in a new copy become visible.</summary>
 		static void Visible(IEnumerable<GameObject> objects)
 		{
 			foreach (GameObject g in objects.Where(o => o.activeInHierarchy && o.GetComponent<Renderer>() != null).ToList())
@@ -222,13 +221,14 @@ namespace UnityEngine
 				if (copy is AudioSource a) a.plays = 0;
 				map[c] = copy;
 				g.Attach(copy);
-				ComponentAdded2(copy);
+				Track(copy);
 			}
 			foreach (Transform child in st.children) Clone(child.gameObject, t, map);
 			return g;
 		}
 
-		static void ComponentAdded2(Component c) { if (c is MonoBehaviour b && Objects.Contains(c.gameObject)) behaviours.Add(b); }
+		/// <summary>A copy's behaviour joins the scene; it wakes once the whole copy is built.</summary>
+		static void Track(Component c) { if (c is MonoBehaviour b && Objects.Contains(c.gameObject)) behaviours.Add(b); }
 
 		internal static void Destroy(Object obj, float t)
 		{
