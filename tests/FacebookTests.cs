@@ -10,26 +10,31 @@ public class FacebookTests
  ""/me/apprequests"": {""data"": [
   {""id"": ""req1"", ""from"": {""id"": ""u1"", ""name"": ""Ann Lee""}, ""data"": ""Gift1Received""},
   {""id"": ""req2"", ""from"": {""id"": ""u2"", ""name"": ""Bob Ray""}, ""data"": ""Gift1Requested""},
-  {""id"": ""req3"", ""from"": {""id"": ""u3"", ""name"": ""Cid Moe""}, ""data"": ""Other""}]},
+  {""id"": ""req3"", ""from"": {""id"": ""u3"", ""name"": ""Cid Moe""}, ""data"": ""Hello there""},
+  {""id"": ""req4"", ""from"": {""id"": ""u4"", ""name"": ""Dan Orr""}, ""data"": ""Gift1Received""},
+  {""id"": ""req5"", ""from"": {""id"": ""u5"", ""name"": ""Eve Fox""}, ""data"": ""Gift1Requested""}]},
  ""/me/friends"": {""data"": [{""id"": ""u1"", ""name"": ""Ann Lee""}, {""id"": ""u2"", ""name"": ""Bob Ray""}, {""id"": ""u3"", ""name"": ""Cid Moe""}]},
  ""/me/invitable_friends"": {""data"": [INVITABLE]}
 }";
 
-	/// <summary>A menu start logged in to a Graph with three requests, three game friends and 24 invitable ones.</summary>
-	static void LoggedIn()
+	/// <summary>
+	/// A second menu visit logged in to a Graph with two gifts, two asks and another request between them, three game
+	/// friends and 24 invitable ones; returns what was printed.
+	/// </summary>
+	static string LoggedIn()
 	{
 		Launch.FreshInstall(null);
 		string invitable = string.Join(",", Enumerable.Range(0, 24).Select(i => "{\"id\": \"inv" + i + "\", \"name\": \"Invitable " + i + "\", \"picture\": {\"data\": {\"url\": \"http://localhost:9/" + i + "\"}}}"));
 		File.WriteAllText("facebook.json", Graph.Replace("INVITABLE", invitable));
 		Launch.Relaunch();
-		Launch.Run("wait 1");
+		return Launch.Printed("wait 1", "load MainMenu", "wait 1");
 	}
 
 	[Fact]
 	public void TheInboxHasARowForEachReceivedGiftAndEachAskWithPictures()
 	{
-		LoggedIn();
-		Assert.Equal(new[] { "Gift1Received", "SendGift1" }, FacebookScreenRequestPanelCreator.InboxPanels_data);
+		Assert.DoesNotContain("Exception", LoggedIn());
+		Assert.Equal(new[] { "Gift1Received", "SendGift1", "Gift1Received", "SendGift1" }, FacebookScreenRequestPanelCreator.InboxPanels_data);
 		Assert.Equal("Ann Lee", Launch.Get<Text>("FacebookUserNameText").text);
 		Assert.Equal("Bob Ray", Launch.Get<Text>("FacebookUserNameText2").text);
 		Assert.Equal("Send Bag of GoldCoins", Launch.Get<Text>("FacebookUserItemText2").text);
@@ -43,11 +48,12 @@ public class FacebookTests
 	public void AcceptingAGiftCreditsItDeletesTheRequestAndRemovesTheRow()
 	{
 		LoggedIn();
-		Launch.Run("click AcceptButton", "frames 1");
+		Assert.DoesNotContain("Exception", Launch.Printed("click AcceptButton", "frames 1"));
 		Assert.Equal(50, PlayerPrefs.GetInt("GoldGained"));
 		Assert.DoesNotContain("req1", File.ReadAllText("facebook.json"));
-		Assert.Null(Launch.Find("RequestPanel(Clone)"));
-		Assert.Equal(new[] { "SendGift1" }, FacebookScreenRequestPanelCreator.InboxPanels_data);
+		Assert.Contains("req4", File.ReadAllText("facebook.json"));
+		Assert.Equal("Dan Orr", Launch.Get<Text>("FacebookUserNameText").text);
+		Assert.Equal(new[] { "SendGift1", "Gift1Received", "SendGift1" }, FacebookScreenRequestPanelCreator.InboxPanels_data);
 	}
 
 	[Fact]
@@ -56,8 +62,10 @@ public class FacebookTests
 		LoggedIn();
 		string printed = Launch.Printed("click SendButton", "frames 1");
 		Assert.Contains("to u2, data Gift1Received", printed);
+		Assert.DoesNotContain("to u5", printed);
 		Assert.DoesNotContain("req2", File.ReadAllText("facebook.json"));
-		Assert.Null(Launch.Find("SendRequestedItemPanel(Clone)"));
+		Assert.Contains("req5", File.ReadAllText("facebook.json"));
+		Assert.Equal("Eve Fox", Launch.Get<Text>("FacebookUserNameText2").text);
 		Assert.Equal(0, GlobalVariables.GoldGained);
 	}
 
@@ -79,8 +87,7 @@ public class FacebookTests
 	public void TheSearchHidesFriendsWhoseNameLacksIt()
 	{
 		LoggedIn();
-		FacebookRequestController.searchString = "Bob";
-		Launch.Run("send FacebookCanvas populateGameFriendsLists", "wait 1");
+		Launch.Run("send SearchInputField searchTextChanged Bob", "send FacebookCanvas populateGameFriendsLists", "wait 1");
 		Assert.True(Launch.Find("Bob Ray").activeSelf);
 		Assert.False(Launch.Find("Ann Lee").activeSelf);
 	}

@@ -84,6 +84,10 @@ public class FaceBookStuff : MonoBehaviour {
 		}
 		JSONNode requests = JSONNode.Parse (result.RawResult) ["data"];
 		for (int i = 0; i < requests.Count; i++) {
+			// The inbox has rows for the two gift kinds only, and its pictures follow these lists.
+			string data = requests [i] ["data"];
+			if (data != AppRequest_Gift1_DataInReceiveRequest && data != AppRequest_Gift1_DataInSentRequest)
+				continue;
 			AppRequests_Gift1_Friend_Name.Add (requests [i] ["from"] ["name"]);
 			AppRequests_Gift1_Friend_ID.Add (requests [i] ["from"] ["id"]);
 			AppRequests_Gift1_Delete_ID.Add (requests [i] ["id"]);

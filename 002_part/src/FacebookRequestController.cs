@@ -6,4 +6,11 @@ using UnityEngine;
 /// </summary>
 public class FacebookRequestController : MonoBehaviour {
 	public static string searchString = "";
+
+	/// <summary>
+	/// The Facebook canvas' search box calls this with the typed text; lists built after it are filtered.
+	/// </summary>
+	public void searchTextChanged(string text) {
+		searchString = text;
+	}
 }

@@ -125,6 +125,8 @@ public static partial class Scenes
 		Obj("InboxPanel", facebook);
 		Obj("GameFriendsListCheckboxPanel", facebook);
 		Obj("AllFriendsListCheckboxPanel", facebook);
+		// The friend search box: its text goes to the handler as it is typed.
+		Obj("SearchInputField", facebook, typeof(FacebookRequestController));
 		GameObject prompt = CanvasObj("PromptLoginCanvas", false);
 		GameObject reward = Obj("Reward1Panel", prompt, typeof(Animator)).Inactive();
 

@@ -189,7 +189,7 @@ namespace UnityEngine
 			GameObject copy = Clone(source, null, map);
 			foreach (GameObject g in copy.transform.Subtree())
 				foreach (Component c in g.components)
-					foreach (FieldInfo f in Fields(c.GetType()))
+					foreach (FieldInfo f in Fields(c.GetType(), typeof(Object)))
 						if (f.GetValue(c) is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(c, mapped);
 			copy.name = source.name + "(Clone)";
 			foreach (GameObject g in copy.transform.Subtree().Where(x => x.activeInHierarchy).ToList())
@@ -198,11 +198,11 @@ namespace UnityEngine
 			return copy;
 		}
 
-		static IEnumerable<FieldInfo> Fields(Type t)
+		static IEnumerable<FieldInfo> Fields(Type t, Type fieldType)
 		{
 			for (; t != null && t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (typeof(Object).IsAssignableFrom(f.FieldType)) yield return f;
+					if (fieldType.IsAssignableFrom(f.FieldType)) yield return f;
 		}
 
 		static GameObject Clone(GameObject source, Transform parent, Dictionary<Object, Object> map)
@@ -219,6 +219,8 @@ namespace UnityEngine
 				if (copy is MonoBehaviour mb) { mb.awoken = false; mb.started = false; }
 				if (copy is Renderer r) r.material = new Material { color = ((Renderer)c).material.color };
 				if (copy is AudioSource a) a.plays = 0;
+				// Listeners added at run time are not the prefab's: each copy's events start empty, as in Unity.
+				foreach (FieldInfo f in Fields(copy.GetType(), typeof(Events.UnityEventBase))) f.SetValue(copy, Activator.CreateInstance(f.FieldType));
 				map[c] = copy;
 				g.Attach(copy);
 				Track(copy);

@@ -7,7 +7,9 @@ namespace UnityEngine.Events
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
 
-	public class UnityEvent
+	public abstract class UnityEventBase { }
+
+	public class UnityEvent : UnityEventBase
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) => listeners.Add(call);
@@ -15,7 +17,7 @@ namespace UnityEngine.Events
 		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
 	}
 
-	public class UnityEvent<T0>
+	public class UnityEvent<T0> : UnityEventBase
 	{
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) => listeners.Add(call);
