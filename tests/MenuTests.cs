@@ -222,6 +222,7 @@ public class MenuTests
 		Assert.Equal("500", Text("BRequiredGText"));
 		Launch.Run("send 3DWeaponsController confirmPurchase", "wait 1");
 		Assert.Equal(0, GlobalVariables.GoldGained);
+		Assert.Equal(0, PlayerPrefs.GetInt("GoldGained"));
 		Assert.Contains("Assault_ak47", PlayerPrefs.GetString("My_Weapons"));
 		Assert.True(Active("UseWeaponButton"));
 
@@ -235,6 +236,7 @@ public class MenuTests
 		GlobalVariables.GemsGained = 15;
 		Launch.Run("send 3DWeaponsController confirmPurchase");
 		Assert.Equal(0, GlobalVariables.GemsGained);
+		Assert.Equal(0, PlayerPrefs.GetInt("GemsGained"));
 		Assert.Contains("MachineGun_1", GlobalVariables.My_Weapons);
 		Launch.Run("send 3DWeaponsController cancelPurchase");
 		Assert.Equal("PopDown", Launch.Get<Animation>("ConfirmPurchasePanel").state);

@@ -757,6 +757,7 @@ public class _3DWeaponsController : MonoBehaviour {
 			BuyWeaponButton.GetComponent<AudioSource>().Play();
 			TickMarkPanel.SetActive(true);
 			GlobalVariables.saveWeapons();
+			GlobalVariables.saveResources();
 			StartCoroutine(show3dCanvas());
 		}
 		else if(CurrentWeaponShownCurrencyType.Equals("Gems") && GlobalVariables.GemsGained>=CurrentShownWeaponPrice)
@@ -767,6 +768,7 @@ public class _3DWeaponsController : MonoBehaviour {
 			BuyWeaponButton.GetComponent<AudioSource>().Play();
 			TickMarkPanel.SetActive(true);
 			GlobalVariables.saveWeapons();
+			GlobalVariables.saveResources();
 			StartCoroutine(show3dCanvas());
 		}
 		else
