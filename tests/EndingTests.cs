@@ -87,7 +87,9 @@ public class EndingTests
 		Assert.Equal(166, passed); // the end collider stops it before the last one
 		Assert.True(GlobalVariables.GamePause);
 		Assert.Equal(1, Launch.Get<AudioSource>("Phase2EndCanvas").plays);
-		// Zombies chased it; those still on the field are within 25 units.
+		// Those left 25 units behind went and more than MaxZombies came in all; those still on the field chased it.
+		Assert.Contains(GlobalVariables.InstantiatedZombiesOnField, z => z == null);
+		Assert.True(GlobalVariables.InstantiatedZombiesOnField.Count > Launch.Get<InstantiateZombies_Phase2>("InstantiateZombies").MaxZombies);
 		GameObject[] zombies = GlobalVariables.InstantiatedZombiesOnField.Where(z => z != null).ToArray();
 		Assert.NotEmpty(zombies);
 		Assert.All(zombies, z => Assert.True(Vector3.Distance(z.transform.position, pickup.position) < 25));

@@ -11,6 +11,7 @@ public class InstantiateZombies_Phase2 : MonoBehaviour {
 	public int MaxZombies = 6;
 	public float SpawnDelay = 1.5f;
 	public float SpawnDistance = 15f;
+	public float SpawnBehind = 20f;
 	float timer;
 
 	void Start () {
@@ -29,9 +30,11 @@ public class InstantiateZombies_Phase2 : MonoBehaviour {
 		timer += Time.deltaTime;
 		if (timer >= SpawnDelay && ZombiesInstantiated < MaxZombies) {
 			timer = 0;
-			// Ahead of the pickup and to one side, so the zombie runs at it as it passes.
+			// To one side, and ahead of the pickup, so the zombie runs at it as it passes, or behind it,
+			// where it starts slower than the pickup and falls 25 units back.
 			Vector3 side = PickUp.transform.right * Random.Range (-SpawnDistance, SpawnDistance);
-			Vector3 position = PickUp.transform.position + PickUp.transform.forward * SpawnDistance + side;
+			float along = Random.Range (0, 2) == 0 ? SpawnDistance : -SpawnBehind;
+			Vector3 position = PickUp.transform.position + PickUp.transform.forward * along + side;
 			GameObject zombie = Instantiate (Resources.Load ("Zombie" + Random.Range (1, 8)) as GameObject, position, Quaternion.identity);
 			GlobalVariables.InstantiatedZombiesOnField.Add (zombie);
 			ZombiesInstantiated++;
