@@ -11,7 +11,7 @@ using UnityEngine;
 
 namespace Facebook.Unity
 {
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET, DELETE }
 
 	public interface IResult
 	{

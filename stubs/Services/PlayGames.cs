@@ -92,12 +92,6 @@ namespace GooglePlayGames
 			foreach (var board in scores)
 				Debug.Log("  " + board.Key + ": " + string.Join(", ", board.Value.OrderByDescending(s => s)));
 		}
-
-		// The scores reported so far to a leaderboard, in the order they came.
-		public IReadOnlyList<long> ReportedScores(string board)
-		{
-			return scores.TryGetValue(board, out var list) ? list.AsReadOnly() : new List<long>().AsReadOnly();
-		}
 	}
 }
 

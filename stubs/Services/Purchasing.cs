@@ -7,9 +7,10 @@ using System.Collections.Generic;
 namespace UnityEngine.Purchasing
 {
 	public enum ProductType { Consumable, NonConsumable }
-	public enum PurchaseProcessingResult { Complete, Pending }
-	public enum PurchaseFailureReason { PurchasingUnavailable, PaymentDeclined, Unknown }
-	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable }
+	public enum PurchaseProcessingResult { Complete }
+	public enum PurchaseFailureReason { PaymentDeclined }
+	// The store always initialises, so no reason is ever given.
+	public enum InitializationFailureReason { }
 
 	public class ProductDefinition
 	{
@@ -56,16 +57,15 @@ namespace UnityEngine.Purchasing
 		void InitiatePurchase(Product product);
 	}
 
-	public interface IStoreExtension { }
-
-	public interface IAppleExtensions : IStoreExtension
+	// Purchaser names it only under a check for an Apple platform, which Application.platform (Android) never is.
+	public interface IAppleExtensions
 	{
 		void RestoreTransactions(Action<bool> callback);
 	}
 
 	public interface IExtensionProvider
 	{
-		T GetExtension<T>() where T : IStoreExtension;
+		T GetExtension<T>();
 	}
 
 	public class StandardPurchasingModule
@@ -97,7 +97,7 @@ namespace UnityEngine.Purchasing
 	}
 
 	// The billing service: every purchase comes back unpaid.
-	class StoreController : IStoreController, IExtensionProvider, IAppleExtensions
+	class StoreController : IStoreController, IExtensionProvider
 	{
 		IStoreListener listener;
 		public ProductCollection products { get; private set; }
@@ -114,13 +114,8 @@ namespace UnityEngine.Purchasing
 			listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 		}
 
-		public T GetExtension<T>() where T : IStoreExtension { return this is T ext ? ext : default(T); }
-
-		public void RestoreTransactions(Action<bool> callback)
-		{
-			Debug.Log("Billing: no paid purchases to restore");
-			callback(true);
-		}
+		// The Google Play store has no extension the scripts reach.
+		public T GetExtension<T>() { return default(T); }
 	}
 }
 

@@ -1,13 +1,13 @@
-// Stand-in for the Unity engine's components: animation (a played state holds for a fixed clip length), audio
-// (plays are counted), cameras, canvases, renderers, text, and plain sphere physics (colliders, rigidbodies,
-// raycasts, wheel colliders with a short ground ray).
+// Stand-in for the Unity engine's components: animation (an Animator's played state holds for a fixed clip
+// length), audio (plays are counted), cameras, canvases, renderers, text, and plain sphere physics (colliders,
+// rigidbodies, raycasts, wheel colliders with a short ground ray).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+	public enum AnimatorUpdateMode { Normal, UnscaledTime }
 
 	public struct AnimatorStateInfo
 	{
@@ -33,13 +33,11 @@ namespace UnityEngine
 
 	public partial class Animation : Behaviour
 	{
-		float startedAt = float.NegativeInfinity;
 		public string clip = "Default";
 		public string state { get; private set; }
 		public void Play() => Play(clip);
-		public void Play(string animation) { state = animation; startedAt = Time.time; }
-		public void Stop() { startedAt = float.NegativeInfinity; }
-		public bool isPlaying => Time.time - startedAt < Animator.ClipLength;
+		public void Play(string animation) { state = animation; }
+		public void Stop() { }
 	}
 
 	public partial class AudioSource : Behaviour
@@ -47,7 +45,6 @@ namespace UnityEngine
 		/// <summary>How many times Play was called (the Player's show prints it).</summary>
 		public int plays;
 		public void Play() { plays++; }
-		public void Stop() { }
 	}
 
 	public static class AudioListener
@@ -79,7 +76,6 @@ namespace UnityEngine
 	public partial class Renderer : Component
 	{
 		public Material material = new Material();
-		public bool enabled = true;
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -100,8 +96,7 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture;
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture.name };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture.name };
 	}
 
 	// ---- physics
@@ -148,48 +143,43 @@ namespace UnityEngine
 	public struct WheelHit
 	{
 		public Vector3 point;
-		public Collider collider;
 	}
 
 	public partial class WheelCollider : Collider
 	{
-		public float radius = 0.5f, suspensionDistance = 0.3f, motorTorque, steerAngle, brakeTorque;
+		public float radius = 0.5f, suspensionDistance = 0.3f, motorTorque, steerAngle;
 		/// <summary>A short ray down from the wheel's centre, radius plus suspension long.</summary>
 		public bool GetGroundHit(out WheelHit hit)
 		{
 			hit = default;
 			Ray down = new Ray(transform.position, -transform.up);
 			if (!Engine.Raycast(down, out RaycastHit r, radius + suspensionDistance, ~0)) return false;
-			hit = new WheelHit { point = r.point, collider = r.collider };
+			hit = new WheelHit { point = r.point };
 			return true;
 		}
 	}
 
 	public struct ContactPoint
 	{
-		public Vector3 point;
-		public Collider thisCollider, otherCollider;
+		public Collider otherCollider;
 	}
 
 	public class Collision
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-		internal Collision(Collider self, Collider other)
+		internal Collision(Collider other)
 		{
 			collider = other;
-			Vector3 p = (self.transform.position + other.transform.position) / 2;
-			contacts = new[] { new ContactPoint { point = p, thisCollider = self, otherCollider = other } };
+			contacts = new[] { new ContactPoint { otherCollider = other } };
 		}
 		public Rigidbody rigidbody => collider.attachedRigidbody;
 		public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
-		public Transform transform => gameObject.transform;
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
 		public Transform transform => collider.attachedRigidbody != null ? collider.attachedRigidbody.transform : collider.transform;
 	}
@@ -197,7 +187,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) => Engine.Raycast(ray, out hit, maxDistance, layerMask);
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) => Engine.Raycast(ray, out hit, maxDistance, ~0);
 		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true)
 		{
 			if (ignore) Engine.ignored.Add((a, b)); else { Engine.ignored.Remove((a, b)); Engine.ignored.Remove((b, a)); }

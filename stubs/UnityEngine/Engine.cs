@@ -31,7 +31,6 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action builder) => scenes[name] = builder;
 		public static void RegisterPrefab(string path, Func<Object> builder) => prefabBuilders[path] = builder;
-		public static bool HasScene(string name) => scenes.ContainsKey(name);
 
 		/// <summary>A path is looked up whole, then by its last part (the host registers prefabs by their names).</summary>
 		internal static Object LoadPrefab(string path)
@@ -275,12 +274,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string methodName)
-		{
-			foreach (Coroutine c in coroutines.Where(c => c.owner == owner && (methodName == null || c.routine.GetType().Name.Contains("<" + methodName + ">"))))
-				c.done = true;
-		}
-
 		static void Step(Coroutine co)
 		{
 			bool more;
@@ -348,7 +341,7 @@ namespace UnityEngine
 					now.Add((a, b));
 					if (touching.Contains((a, b)) || ignored.Contains((a, b)) || ignored.Contains((b, a))) continue;
 					if (a.isTrigger || b.isTrigger) { Deliver(a, "OnTriggerEnter", b); Deliver(b, "OnTriggerEnter", a); }
-					else { Deliver(a, "OnCollisionEnter", new Collision(a, b)); Deliver(b, "OnCollisionEnter", new Collision(b, a)); }
+					else { Deliver(a, "OnCollisionEnter", new Collision(b)); Deliver(b, "OnCollisionEnter", new Collision(a)); }
 				}
 			touching.Clear();
 			touching.UnionWith(now);
@@ -372,7 +365,7 @@ namespace UnityEngine
 				if (c is SphereCollider s && s.Intersect(ray, out float d) && d <= best)
 				{
 					best = d; found = true;
-					hit = new RaycastHit { point = ray.GetPoint(d), distance = d, collider = c };
+					hit = new RaycastHit { point = ray.GetPoint(d), collider = c };
 				}
 			}
 			return found;

@@ -9,7 +9,6 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -53,7 +52,6 @@ namespace UnityEngine
 		internal List<Component> components = new List<Component>();
 		public Transform transform { get; internal set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
@@ -63,7 +61,6 @@ namespace UnityEngine
 			foreach (Type t in types) AddComponent(t);
 		}
 
-		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -88,14 +85,11 @@ namespace UnityEngine
 		public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
 		public Component GetComponent(Type t) => components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c));
 		public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-		public T GetComponentInChildren<T>() => transform.Subtree().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
 		public bool CompareTag(string t) => tag == t;
 
 		public static GameObject Find(string name) => Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
@@ -112,21 +106,15 @@ namespace UnityEngine
 		public GameObject gameObject => go;
 		public Transform transform => go.transform;
 		public override string name { get => go.name; set => go.name = value; }
-		public string tag { get => go.tag; set => go.tag = value; }
 		public bool CompareTag(string t) => go.tag == t;
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public T[] GetComponents<T>() => go.GetComponents<T>();
-		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
-		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, null, options);
 	}
 
 	public partial class Behaviour : Component
 	{
-		bool isEnabled = true;
-		public bool enabled { get => isEnabled; set { isEnabled = value; EnabledChanged(); } }
-		protected virtual void EnabledChanged() { }
-		public bool isActiveAndEnabled => isEnabled && go != null && go.activeInHierarchy;
+		public bool enabled { get; set; } = true;
 	}
 
 	public partial class MonoBehaviour : Behaviour
@@ -136,8 +124,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine(string methodName) => Engine.StartCoroutine(this, (IEnumerator)Engine.Invoke(this, methodName, null));
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-		public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, methodName);
-		public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
 		public void Invoke(string methodName, float time) => Engine.Schedule(this, methodName, time);
 		public static void print(object message) => Debug.Log(message);
 	}
@@ -154,7 +140,6 @@ namespace UnityEngine
 
 		public Transform parent { get => parentTransform; set => SetParent(value, true); }
 
-		public void SetParent(Transform newParent) => SetParent(newParent, true);
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
 			Vector3 p = position;
@@ -193,19 +178,14 @@ namespace UnityEngine
 		public Vector3 up => rotation * Vector3.up;
 		public Vector3 right => rotation * Vector3.right;
 
-		public void LookAt(Transform target) => LookAt(target.position);
 		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 d = worldPosition - position;
 			if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, Vector3.up);
 		}
 		public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
-		public void Rotate(Vector3 eulers) => Rotate(eulers.x, eulers.y, eulers.z);
 		public void Translate(Vector3 translation) => position += rotation * translation;
-		public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.Self ? rotation * translation : translation;
 
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 		public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
 		public Transform FindChild(string n) => Find(n);
 
@@ -233,7 +213,6 @@ namespace UnityEngine
 		internal float waitUntil;
 		internal int waitFrame;
 		internal bool done;
-		internal string methodName;
 		internal void Stop() { done = true; }
 	}
 }

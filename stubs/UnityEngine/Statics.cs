@@ -29,7 +29,7 @@ namespace UnityEngine
 		internal static void Reset() { timeScale = 1; time = unscaledTime = deltaTime = 0; }
 	}
 
-	public enum KeyCode { None, Space, S, Escape }
+	public enum KeyCode { Space }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
@@ -103,8 +103,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
 		public static void SetFloat(string key, float value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
 		public static void SetString(string key, string value) => Set(key, value ?? "");
-		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void Save() { }
 		public static void DeleteAll() { Values.Clear(); File.Delete(FilePath); }
 		/// <summary>Every key and value, in the order they were first set (the Player's prefs command).</summary>
 		public static IEnumerable<KeyValuePair<string, string>> All => Values;
@@ -113,12 +111,11 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message);
-		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
 		public static void LogError(object message) => Console.WriteLine("Error: " + message);
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { OSXPlayer, IPhonePlayer, Android }
 
 	public static class Application
 	{
@@ -174,7 +171,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SleepTimeout { NeverSleep = -1, SystemSetting = -2 }
+	public enum SleepTimeout { NeverSleep = -1 }
 
 	public static class Screen
 	{
@@ -191,7 +188,6 @@ namespace UnityEngine
 	{
 		public static Object Load(string path) => Engine.LoadPrefab(path);
 		public static Object Load(string path, Type type) { Object o = Engine.LoadPrefab(path); return type.IsInstanceOfType(o) ? o : null; }
-		public static T Load<T>(string path) where T : Object => Engine.LoadPrefab(path) as T;
 	}
 
 	public class AsyncOperation : YieldInstruction
@@ -241,12 +237,9 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isDone => download.IsCompleted;
 		/// <summary>Frames run faster than real time, so a coroutine waiting on a download waits for it here.</summary>
 		internal bool Finish() { try { download.Wait(); } catch (AggregateException) { } return true; }
 		public string error => !download.IsCompleted ? null : download.IsFaulted ? download.Exception.InnerException.Message : download.IsCanceled ? "timed out" : null;
-		public byte[] bytes => download.IsCompletedSuccessfully ? download.Result : new byte[0];
-		public string text => System.Text.Encoding.UTF8.GetString(bytes);
 		/// <summary>A blank texture of the picture's usual size: there is no image decoder.</summary>
 		public Texture2D texture => new Texture2D(64, 64) { name = url };
 	}
@@ -254,11 +247,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name;
-	}
-
 	public static class SceneManager
 	{
 		/// <summary>The scene switches at the end of the frame.</summary>
@@ -269,6 +257,5 @@ namespace UnityEngine.SceneManagement
 			Engine.loads.Add(op);
 			return op;
 		}
-		public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene };
 	}
 }

@@ -11,7 +11,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) => listeners.Add(call);
-		public void RemoveAllListeners() => listeners.Clear();
 		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
 	}
 
@@ -38,7 +37,6 @@ namespace UnityEngine.UI
 	{
 		public float fillAmount = 1f;
 		public Sprite sprite;
-		public Color color = Color.white;
 	}
 
 	public partial class Selectable : Behaviour
