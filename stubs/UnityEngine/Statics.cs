@@ -1,14 +1,16 @@
 // Stand-in for the Unity engine's static services: Time (fixed 1/60 s frames), Input (set by the host's commands),
-// PlayerPrefs (kept in a file in the working directory), Debug (standard output), Application, Screen, Resources
-// (the host's registered prefabs), WWW (a real HTTP GET) and scene loading.
+// PlayerPrefs (kept in a file in the working directory), Debug (standard output), Application (screenshots are
+// black PNGs, written by StbImageWriteSharp), Screen, Resources (the host's registered prefabs), WWW (a real HTTP
+// GET; a downloaded picture's size is read by StbImageSharp) and scene loading.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
+using StbImageSharp;
+using StbImageWriteSharp;
 
 namespace UnityEngine
 {
@@ -123,51 +125,13 @@ namespace UnityEngine
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 
 		public static void CaptureScreenshot(string filename) => CaptureScreenshot(filename, 1);
-		/// <summary>Writes a blank PNG of the screen's size times superSize (there is no renderer).</summary>
+		/// <summary>Writes a black PNG of the screen's size times superSize (there is no renderer).</summary>
 		public static void CaptureScreenshot(string filename, int superSize)
 		{
 			int w = Screen.width * Math.Max(superSize, 1), h = Screen.height * Math.Max(superSize, 1);
-			File.WriteAllBytes(filename, BlankPng(w, h));
+			using (FileStream file = File.Create(filename))
+				new ImageWriter().WritePng(new byte[w * h * 3], w, h, StbImageWriteSharp.ColorComponents.RedGreenBlue, file);
 			Debug.Log("Screenshot " + filename + " " + w + "x" + h);
-		}
-
-		static byte[] BlankPng(int w, int h)
-		{
-			var raw = new MemoryStream();
-			using (var z = new ZLibStream(raw, CompressionLevel.Fastest, true))
-			{
-				byte[] row = new byte[1 + w * 3];
-				for (int y = 0; y < h; y++) z.Write(row, 0, row.Length);
-			}
-			var png = new MemoryStream();
-			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-			byte[] ihdr = new byte[13];
-			BigEndian(ihdr, 0, w); BigEndian(ihdr, 4, h);
-			ihdr[8] = 8; ihdr[9] = 2; // 8-bit RGB
-			Chunk(png, "IHDR", ihdr);
-			Chunk(png, "IDAT", raw.ToArray());
-			Chunk(png, "IEND", new byte[0]);
-			return png.ToArray();
-		}
-
-		static void BigEndian(byte[] b, int at, int v) { b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v; }
-
-		static void Chunk(Stream s, string type, byte[] data)
-		{
-			byte[] head = new byte[8];
-			BigEndian(head, 0, data.Length);
-			for (int i = 0; i < 4; i++) head[4 + i] = (byte)type[i];
-			s.Write(head);
-			s.Write(data);
-			uint crc = 0xFFFFFFFF;
-			foreach (byte b in head.Skip(4).Concat(data))
-			{
-				crc ^= b;
-				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-			}
-			byte[] tail = new byte[4];
-			BigEndian(tail, 0, (int)~crc);
-			s.Write(tail);
 		}
 	}
 
@@ -240,8 +204,16 @@ namespace UnityEngine
 		/// <summary>Frames run faster than real time, so a coroutine waiting on a download waits for it here.</summary>
 		internal bool Finish() { try { download.Wait(); } catch (AggregateException) { } return true; }
 		public string error => !download.IsCompleted ? null : download.IsFaulted ? download.Exception.InnerException.Message : download.IsCanceled ? "timed out" : null;
-		/// <summary>A blank texture of the picture's usual size: there is no image decoder.</summary>
-		public Texture2D texture => new Texture2D(64, 64) { name = url };
+		/// <summary>A blank texture of the downloaded picture's size, or of a picture's usual size (64x64) when the
+		/// download failed or did not give a picture.</summary>
+		public Texture2D texture
+		{
+			get
+			{
+				ImageInfo? picture = download.IsCompletedSuccessfully ? ImageInfo.FromStream(new MemoryStream(download.Result)) : null;
+				return new Texture2D(picture?.Width ?? 64, picture?.Height ?? 64) { name = url };
+			}
+		}
 	}
 }
 
