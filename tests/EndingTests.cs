@@ -65,6 +65,16 @@ public class EndingTests
 		}, 8);
 		Assert.Equal(new[] { 0, 1, 2, 1, 0 }, visited);
 		Assert.True(Vector3.Distance(camera.position, checkpoints[0].transform.position) < 3);
+
+		// A pickup off to one side: the camera turns to it and runs straight at it, into its climb trigger.
+		Transform pickup = Launch.Find("PickUp").transform;
+		pickup.position = new Vector3(20, 0, 15);
+		RunUntil(() => Phase1End_camera.moveTowardsPickup, 5);
+		Vector3 start = camera.position;
+		Launch.Run("wait 1");
+		Vector3 run = camera.position - start, aim = pickup.position - start;
+		Assert.True(Vector3.Dot(new Vector3(run.x, 0, run.z).normalized, new Vector3(aim.x, 0, aim.z).normalized) > 0.99f);
+		RunUntil(() => Shown("FadeOutCanvas"), 6);
 	}
 
 	[Fact]
@@ -97,6 +107,15 @@ public class EndingTests
 		Assert.Equal("Phase2", Engine.ActiveScene);
 		Launch.Run("wait 0.2");
 		Assert.Equal("MainMenu", Engine.ActiveScene);
+	}
+
+	[Fact]
+	public void ACheckpointHigherThanThePickupIsPassedToo()
+	{
+		Launch.FreshInstall("Phase2");
+		Launch.Find("Cube (2)").transform.position += new Vector3(0, 3, 0);
+		Transform pickup = Launch.Find("PickUp").transform, next = Launch.Find("Cube (4)").transform;
+		RunUntil(() => Vector3.Distance(pickup.position, next.position) < 2, 4);
 	}
 
 	[Fact]

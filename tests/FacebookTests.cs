@@ -42,6 +42,14 @@ public class FacebookTests
 		Assert.NotNull(Launch.Get<Image>("FacebookUserImage2").sprite);
 		Launch.Run("send ButtonFunctions openFacebook_LowResources");
 		Assert.True(Launch.Get<Canvas>("FacebookCanvas").enabled);
+
+		// A request read later gets its own row; the rows made before stay as they are.
+		FaceBookStuff.AppRequests_Gift1_Friend_Name.Add("Fay Day");
+		FaceBookStuff.AppRequests_Gift1_Friend_ID.Add("u6");
+		FaceBookStuff.AppRequests_Gift1_Delete_ID.Add("req6");
+		FaceBookStuff.AppRequests_Gift1_Data.Add("Gift1Received");
+		FacebookScreenRequestPanelCreator.populateList();
+		Assert.Equal(new[] { "Gift1Received", "SendGift1", "Gift1Received", "SendGift1", "Gift1Received" }, FacebookScreenRequestPanelCreator.InboxPanels_data);
 	}
 
 	[Fact]
@@ -81,6 +89,11 @@ public class FacebookTests
 		Assert.True(gameFriendsInAll[0].GetComponent<Toggle>().isOn);
 		Assert.False(gameFriendsInAll[2].GetComponent<Toggle>().isOn);
 		Assert.NotNull(Launch.Get<FriendListToggleScript>("Invitable 0").FriendImage.sprite);
+
+		// Offline, each picture fails, is tried once more and then frees its download slot.
+		Launch.Run("wait 6");
+		foreach (string count in new[] { "GameImagesToDownload", "AllImagesToDownload" })
+			Assert.Equal(0, typeof(FacebookScreenSendPanelCreator).GetField(count, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null));
 	}
 
 	[Fact]

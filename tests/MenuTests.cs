@@ -107,6 +107,7 @@ public class MenuTests
 		Assert.True(Active("Phase2LockButton"));
 		Assert.False(Active("Phase2PlayButton"));
 		Assert.False(Active("Phase2Panel_Sec"));
+		Assert.True(Active("Phase1Panel")); // until Phase 2's panel is in
 		Launch.Run("wait 1.1");
 		Assert.True(Active("Phase2Panel_Sec"));
 		Assert.False(Active("Phase1Panel"));
@@ -217,13 +218,14 @@ public class MenuTests
 	[Fact]
 	public void BuyingAWeaponTakesItsPriceInItsCurrencyOrShowsTheError()
 	{
-		Saved(100, 500, 14);
+		Saved(100, 1000, 14);
 		Launch.Run("send 3DWeaponsController choosePrimary", "send 3DWeaponsController buyButton");
 		Assert.Equal("500", Text("BRequiredGText"));
-		Launch.Run("send 3DWeaponsController confirmPurchase", "wait 1");
-		Assert.Equal(0, GlobalVariables.GoldGained);
-		Assert.Equal(0, PlayerPrefs.GetInt("GoldGained"));
-		Assert.Contains("Assault_ak47", PlayerPrefs.GetString("My_Weapons"));
+		// A second tap while the popup still shows buys nothing more.
+		Launch.Run("send 3DWeaponsController confirmPurchase", "send 3DWeaponsController confirmPurchase", "wait 1");
+		Assert.Equal(500, GlobalVariables.GoldGained);
+		Assert.Equal(500, PlayerPrefs.GetInt("GoldGained"));
+		Assert.Equal("Pistol_9mm,Assault_ak47", PlayerPrefs.GetString("My_Weapons"));
 		Assert.True(Active("UseWeaponButton"));
 
 		Launch.Run("send 3DWeaponsController moveLeft", "wait 0.9", "send 3DWeaponsController moveLeft", "wait 0.9");

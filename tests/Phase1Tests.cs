@@ -106,6 +106,7 @@ public class Phase1Tests
 		Assert.Equal(4, Plays("InstantiateZombies"));
 		Kill();
 		Launch.Run("frames 5");
+		Assert.False(GlobalVariables.GhostZombieAlive);
 		Assert.Equal("Aaahhhh!! I will be back!", Text("BubbleText"));
 		Assert.True(GlobalVariables.GamePause);
 		Launch.Run("send BubbleMessageController DisableBubbleMessage");
@@ -184,6 +185,15 @@ public class Phase1Tests
 		Assert.Equal(("shotgun_reload", 1), (Anim("ShotGun"), Plays("ShotGun")));
 		Launch.Run("key space down", "wait 1", "key space up");
 		Assert.Equal(4, Rounds[2]);
+
+		// The reload prompt, then a switch to a loaded gun with no spare magazine: that gun fires.
+		GlobalVariables.Weapons_Bullets_MagazinesInStart[2] = 0;
+		Launch.Run("wait 1", "send SwitchWeapon switchWeapons", "wait 1");
+		Rounds[0] = 0;
+		Launch.Run("frames 1");
+		Assert.True(Shown("ReloadPopupCanvas"));
+		Launch.Run("send SwitchWeapon switchWeapons", "wait 1", "key space down", "frames 1", "key space up");
+		Assert.Equal(3, Rounds[2]);
 	}
 
 	[Fact]
@@ -234,6 +244,8 @@ public class Phase1Tests
 		Round("Pistol_9mm,HE_Grenade");
 		GlobalVariables.GamePause = true; // the zombies hold still
 		Zombie near = Ahead("Zombie7", 17), far = Ahead("Zombie7", 17, 12);
+		GlobalVariables.GhostZombiesArrived = 3;
+		Zombie ghost = Ahead("GhostZombie", 18); // 8 health: the blast leaves it 1
 		Launch.Run("send SwitchWeapon switchWeapons", "wait 1");
 		Shot();
 		Assert.Equal(2, Rounds[4]);
@@ -247,6 +259,14 @@ public class Phase1Tests
 		Assert.Null(Launch.Find("HE_Grenade(Clone)"));
 		Assert.NotNull(Launch.Find("Explosion(Clone)"));
 		Assert.Equal(3, PlayerPrefs.GetInt("SkullsGained")); // Zombie7: 4 health, 3 skulls
+
+		// A second grenade far from the ghost leaves it alone.
+		ghost.transform.position = new Vector3(-40, 0, 18);
+		Launch.Run("wait 1");
+		Shot();
+		Launch.Run("wait 4");
+		Assert.Equal(1, Rounds[4]);
+		Assert.False(ghost.death);
 	}
 
 	[Fact]
@@ -375,11 +395,14 @@ public class Phase1Tests
 		Assert.Equal("PopUp_Animator", Anim("FacebookConfirmationPanel"));
 		Launch.Run("send ButtonsScript closeFacebookConfirmation");
 		Assert.Equal("PopDown_Animator", Anim("FacebookConfirmationPanel"));
-		Launch.Run("send ButtonsScript openFacebook", "wait 1.05");
+		// Opened from the pause screen: the menu comes with its sound and unpaused.
+		Launch.Run("send ButtonsScript Pause", "send ButtonsScript openFacebook", "wait 1.05");
 		Assert.True(Shown("LoadingCanvas"));
 		RunUntil(() => Engine.ActiveScene == "MainMenu", 1);
 		Launch.Run("frames 1");
 		Assert.True(Shown("FacebookCanvas"));
+		Assert.Equal(1f, AudioListener.volume);
+		Assert.False(GlobalVariables.Pause || GlobalVariables.GamePause);
 		Assert.False(GlobalVariables.OpenFacebook_InGame);
 		Launch.Run("load MainMenu", "frames 1");
 		Assert.False(Shown("FacebookCanvas"));

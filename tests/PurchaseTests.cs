@@ -75,10 +75,14 @@ public class PurchaseTests
 	}
 
 	[Fact]
-	public void TheRewardedVideoIsRequestedAtStartAndShownOnceLoaded()
+	public void TheRewardedVideoIsRequestedAtStartAndShownOnceLoadedAndAClosedInterstitialIsFollowedByANewOne()
 	{
 		Launch.FreshInstall();
 		Launch.Run("frames 1");
 		Assert.Contains("Showing Rewarded Ad", Launch.Printed("send AdMobManager ShowRewardedAd", "frames 1"));
+
+		Launch.Run("send AdMobManager ShowInterstitialAd", "frames 1");
+		AdMobManager.adm.HandleOnAdClosed(null, System.EventArgs.Empty); // the player closes it
+		Assert.Contains("Showing Interstitial Ad", Launch.Printed("send AdMobManager ShowInterstitialAd", "frames 1"));
 	}
 }

@@ -55,11 +55,11 @@ public class AdMobManager : MonoBehaviour {
 		StartCoroutine (ShowInterstitialAdWhenReady ());
 	}
 		/// <summary>
-		/// Waits each frame until an interstitial object exists, then shows it. It is destroyed
-		/// once the ad is closed.
+		/// Waits each frame until an interstitial object exists and has loaded, then shows it. It is
+		/// destroyed once the ad is closed, and the next one requested.
 		/// </summary>
 		private IEnumerator ShowInterstitialAdWhenReady(){
-		while (interstitial == null) {
+		while (interstitial == null || !interstitial.IsLoaded ()) {
 			yield return null;
 		}
 			Debug.Log ("Showing Interstitial Ad");
@@ -72,6 +72,7 @@ public class AdMobManager : MonoBehaviour {
 	{
 		Debug.Log ("Ad Closed Button Clicked");
 		interstitial.Destroy ();
+		RequestInterstitial ();
 	}
 
 

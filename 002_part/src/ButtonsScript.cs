@@ -179,14 +179,17 @@ public class ButtonsScript : MonoBehaviour
 			SelectWeaponSpecialButton.GetComponent<Button> ().interactable = false;
 		}
 
+		SelectWeaponPrimaryButton.GetComponent<Button> ().onClick.RemoveAllListeners ();
 		SelectWeaponPrimaryButton.GetComponent<Button> ().onClick.AddListener (delegate {
 			inGameBuy ("Primary");
 		});
 
+		SelectWeaponSecondaryButton.GetComponent<Button> ().onClick.RemoveAllListeners ();
 		SelectWeaponSecondaryButton.GetComponent<Button> ().onClick.AddListener (delegate {
 			inGameBuy ("Secondary");
 		});
 
+		SelectWeaponSpecialButton.GetComponent<Button> ().onClick.RemoveAllListeners ();
 		SelectWeaponSpecialButton.GetComponent<Button> ().onClick.AddListener (delegate {
 			inGameBuy ("Special");
 		});
@@ -297,13 +300,17 @@ public class ButtonsScript : MonoBehaviour
 
     /// <summary>
     /// Time is resumed first, because a paused game would never finish the one-second
-    /// WaitForSeconds.
+    /// WaitForSeconds. Sound and both pause flags are reset before the menu loads, as in
+    /// GotoMainMenu, since Facebook is opened from the pause screen.
     /// </summary>
     IEnumerator LoadingWaitForGameplayScene()
     {
         Time.timeScale = 1;
 
         yield return new WaitForSeconds(1f);
+        AudioListener.volume = 1f;
+        GlobalVariables.GamePause = false;
+        GlobalVariables.Pause = false;
         LoadingCanvas.GetComponent<Canvas>().enabled = true;
         Image ig = LoadingImage.GetComponent<Image>();
 
@@ -351,17 +358,23 @@ public class ButtonsScript : MonoBehaviour
 
 			RayCastShooting.AmmoCanvasEnabled = false;
 
-			// Success and failure each keep their own coroutine handle. A repeated tap restarts
-			// that message's two-second timer, so an earlier timer cannot hide the new message
-			// early.
+			// Success and failure each keep their own coroutine handle. A tap stops both timers
+			// and restarts this message's two-second one, so an earlier timer cannot hide the new
+			// message early.
 			if (Corout_success != null) {
 				StopCoroutine (Corout_success);
+			} 
+			if (Corout != null) {
+				StopCoroutine (Corout);
 			} 
 			Corout_success = StartCoroutine (closeConfirmationErrorPanel ("Purchased!"));
 
 		} else {
 			if (Corout != null) {
 				StopCoroutine (Corout);
+			} 
+			if (Corout_success != null) {
+				StopCoroutine (Corout_success);
 			} 
 			Corout = StartCoroutine (closeConfirmationErrorPanel ("Low Resources"));
 		}

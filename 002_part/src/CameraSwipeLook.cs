@@ -42,9 +42,8 @@ public class CameraSwipeLook : MonoBehaviour {
                 }
                 else if(touch.phase == TouchPhase.Ended)
                 {
-                    Quaternion curRot = transform.rotation;
-                    curRot.z = 0;
-                    transform.rotation = curRot;
+                    // Removes the roll only; pitch and yaw stay.
+                    transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 0);
                 }
                 else if(touch.phase == TouchPhase.Moved)
                 {

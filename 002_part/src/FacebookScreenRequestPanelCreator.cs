@@ -25,11 +25,12 @@ public class FacebookScreenRequestPanelCreator : MonoBehaviour {
 		InboxPanel = GameObject.Find ("InboxPanel").GetComponent<Transform> ();
 
 
-		// Builds only when there are more requests than panels already made. With equal or fewer
-		// requests, no panel is created and no picture loads.
+		// Builds only when there are more requests than panels already made, and only the panels of
+		// the requests past them. With equal or fewer requests, no panel is created and no picture
+		// loads.
 		if (FaceBookStuff.AppRequests_Gift1_Friend_Name.Count > InboxPanels.Count) {
 
-				for (int i=0; i < FaceBookStuff.AppRequests_Gift1_Friend_Name.Count; i++) {
+				for (int i=InboxPanels.Count; i < FaceBookStuff.AppRequests_Gift1_Friend_Name.Count; i++) {
 					// A request whose data matches neither value gets no panel and no tag.
 					if (FaceBookStuff.AppRequests_Gift1_Data[i].Equals(FaceBookStuff.AppRequest_Gift1_DataInReceiveRequest)) {
 						GameObject newPanel = (GameObject)Instantiate (Resources.Load("FacebookRequestsGartanor/Prefabs/RequestPanel") as GameObject);

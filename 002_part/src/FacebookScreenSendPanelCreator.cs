@@ -263,10 +263,10 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 
 
 	/// <summary>
-	/// Loads one game friend's picture by the id in GameFriendsJSON at index i. On error another
-	/// attempt for the same index is started.
+	/// Loads one game friend's picture by the id in GameFriendsJSON at index i. On a first error
+	/// another attempt for the same index is started, counted as a download of its own.
 	/// </summary>
-	static IEnumerator buildGameCheckBoxListImages2(int i, string path = null, Action<string> onComplete = null) {
+	static IEnumerator buildGameCheckBoxListImages2(int i, string path = null, Action<string> onComplete = null, bool retry = false) {
 		SimpleJSON.JSONNode id = FaceBookStuff.GameFriendsJSON ["data"] [i] ["id"];
 		string photoURL = "https://graph.facebook.com/" + (string)id + "/picture?type=square&height=64&width=64";
 		WWW www = new WWW(photoURL);
@@ -275,7 +275,10 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 		if (String.IsNullOrEmpty(www.error)) {
 			profilePic = www.texture;
 		} else {
-			StaticCoroutine.DoCoroutine (buildGameCheckBoxListImages2 (i, null, null), null);
+			if (!retry) {
+				GameImagesToDownload += 1;
+				StaticCoroutine.DoCoroutine (buildGameCheckBoxListImages2 (i, null, null, true), null);
+			}
 			Debug.Log(www.error);
 		}
 
@@ -294,7 +297,7 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 
 	}
 
-	static IEnumerator buildAllGameCheckBoxListImages2(int i, string path = null, Action<string> onComplete = null) {
+	static IEnumerator buildAllGameCheckBoxListImages2(int i, string path = null, Action<string> onComplete = null, bool retry = false) {
 		// An invitable friend's picture comes from the URL in its JSON entry, not from the graph
 		// picture URL built by id.
 		SimpleJSON.JSONNode photoURL = FaceBookStuff.InvitableFriendsJSON ["data"] [i] ["picture"] ["data"] ["url"];
@@ -304,7 +307,10 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 		if (String.IsNullOrEmpty(www.error)) {
 			profilePic = www.texture;
 		} else {
-			StaticCoroutine.DoCoroutine (buildAllGameCheckBoxListImages2 (i, null, null), null);
+			if (!retry) {
+				AllImagesToDownload += 1;
+				StaticCoroutine.DoCoroutine (buildAllGameCheckBoxListImages2 (i, null, null, true), null);
+			}
 			Debug.Log(www.error);
 		}
 
@@ -320,7 +326,7 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 	
 	}
 
-	static IEnumerator buildAllGameCheckBoxListImages3(int i, string path = null, Action<string> onComplete = null) {
+	static IEnumerator buildAllGameCheckBoxListImages3(int i, string path = null, Action<string> onComplete = null, bool retry = false) {
 		// i is a combined position. The JSON index subtracts numOfTotalFriends, while the row
 		// lookup uses i unchanged.
 		SimpleJSON.JSONNode id = FaceBookStuff.GameFriendsJSON ["data"] [i - FacebookRequestConstants.numOfTotalFriends] ["id"];
@@ -331,7 +337,10 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 		if (String.IsNullOrEmpty(www.error)) {
 			profilePic = www.texture;
 		} else {
-			StaticCoroutine.DoCoroutine (buildAllGameCheckBoxListImages3 (i, null, null), null);
+			if (!retry) {
+				AllImagesToDownload += 1;
+				StaticCoroutine.DoCoroutine (buildAllGameCheckBoxListImages3 (i, null, null, true), null);
+			}
 			Debug.Log(www.error);
 		}
 

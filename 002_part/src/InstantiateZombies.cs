@@ -49,11 +49,9 @@ public class InstantiateZombies : MonoBehaviour {
 			spawn ("GhostZombie");
 		}
 
-		// The ghost is dead and WaveNumber raised: show it and send the next wave. (A ghost shot
-		// dead through ApplyDammage leaves GhostZombieAlive set, so it is cleared here.)
+		// The ghost is dead and WaveNumber raised: show it and send the next wave.
 		if (GlobalVariables.showWaveNumber) {
 			GlobalVariables.showWaveNumber = false;
-			GlobalVariables.GhostZombieAlive = false;
 			StartCoroutine (showWave ());
 			StartCoroutine (spawnWave ());
 		}

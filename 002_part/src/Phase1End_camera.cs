@@ -109,7 +109,7 @@ public class Phase1End_camera : MonoBehaviour {
             // Dropping the x and z parts keeps the camera level while it runs.
             Quaternion rotation = new Quaternion(0,transform.rotation.y,0,transform.rotation.w);
             transform.rotation = rotation;
-            transform.Translate(transform.forward * Time.deltaTime * 8);
+            transform.Translate(Vector3.forward * Time.deltaTime * 8);
         }       
 	}
 

@@ -66,9 +66,9 @@ public class Phase2_Pickup : MonoBehaviour {
 			transform.position = Vector3.MoveTowards(transform.position,new Vector3(Checkpoints[Checkpoints.Count-CpCount].transform.position.x,transform.position.y,Checkpoints[Checkpoints.Count-CpCount].transform.position.z),5*Time.deltaTime);
 
 			//Check if it is at the checkpoint yet
-			if(Vector3.Distance(transform.position,Checkpoints[Checkpoints.Count-CpCount].transform.position)<2){
-				// The distance includes height, and the vehicle keeps its own y, so a checkpoint
-				// is only passed if its height is within 2 units.
+			if(Vector3.Distance(transform.position,new Vector3(Checkpoints[Checkpoints.Count-CpCount].transform.position.x,transform.position.y,Checkpoints[Checkpoints.Count-CpCount].transform.position.z))<2){
+				// The vehicle keeps its own y, so the distance is taken on its height, as the move
+				// above is.
 				CpCount--;
 			}
 		}

@@ -48,7 +48,6 @@ public class PhasesController : MonoBehaviour
 	public void rightButton() {
 		ButtonClickSound.buttonClickSound ();
 		PhasePanels_Sec [panelNumber].SetActive (false);
-		PhasePanels [panelNumber].SetActive (false);
 		// Callers must keep panelNumber within 0 to 3, the size of the arrays.
 		panelNumber = panelNumber + 1;
 		PhasePanels [panelNumber].SetActive (true);
@@ -99,8 +98,10 @@ public class PhasesController : MonoBehaviour
 			yield return null; // wait until next frame
 		} 
 		while (PhasePanels [index].GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("PanelExit"));
-		PhasePanels_Sec [index].SetActive (true);
-		PhasePanels [disableIndex].SetActive (false);
+		// After a quicker press, this transition's panel is no longer current: only the current
+		// panel shows its secondary panel and stays visible.
+		PhasePanels_Sec [index].SetActive (index == panelNumber);
+		PhasePanels [disableIndex].SetActive (disableIndex == panelNumber);
 	}
 
 	IEnumerator disablePanelRight(int index,int disableIndex){
@@ -109,8 +110,10 @@ public class PhasesController : MonoBehaviour
 			yield return null; // wait until next frame
 		} 
 		while (PhasePanels [index].GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("PanelEnter"));
-		PhasePanels_Sec [index].SetActive (true);
-		PhasePanels [disableIndex].SetActive (false);
+		// After a quicker press, this transition's panel is no longer current: only the current
+		// panel shows its secondary panel and stays visible.
+		PhasePanels_Sec [index].SetActive (index == panelNumber);
+		PhasePanels [disableIndex].SetActive (disableIndex == panelNumber);
 	}
 
 }

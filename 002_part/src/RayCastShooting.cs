@@ -164,7 +164,7 @@ public class RayCastShooting : MonoBehaviour {
 			}
 		}
 
-		if (GlobalVariables.Weapon_AmmoWeHave [GlobalVariables.WeaponNumber] > 0 && GlobalVariables.Weapons_Bullets_MagazinesInStart [GlobalVariables.WeaponNumber] > 0 && ReloadWeapon) {
+		if (GlobalVariables.Weapon_AmmoWeHave [GlobalVariables.WeaponNumber] > 0 && ReloadWeapon) {
 			ReloadPopupCanvas.GetComponent<Canvas> ().enabled = false;
 			ReloadButton.GetComponent<Animation> ().Stop ();
 			ReloadWeapon = false;
@@ -419,6 +419,7 @@ public class RayCastShooting : MonoBehaviour {
 			// Set before the coroutine so Update stops firing on this frame.
 			coroutineStarted = true;
 			ReloadPopupCanvas.GetComponent<Canvas> ().enabled = false;
+			ReloadButton.GetComponent<Animation> ().Stop ();
 
 			if (GlobalVariables.ActiveWeapon.CompareTag ("MachineGun_1")) {
 				AudioSource[] audios = GlobalVariables.ActiveWeapon.transform.GetComponents<AudioSource>();

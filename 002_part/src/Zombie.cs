@@ -181,12 +181,13 @@ public class Zombie : MonoBehaviour {
         if (Time.timeScale == 0)
             return;
 
-        // Grenade damage needs both the shared detonation flag and this zombie's hit mark.
-        // HE_GrenadeDetonation blocks repeats until the coroutine runs 0.5 s later.
+        // Grenade damage needs both the shared detonation flag and this zombie's hit mark, which
+        // the damage clears. HE_GrenadeDetonation blocks repeats until the coroutine runs 0.5 s later.
         if (GlobalVariables.HE_Grenade_Detonated && HE_GrenadeDetonation && HE_GrenadeHit)
         {
             ApplyDammage(7);
             HE_GrenadeDetonation = false;
+            HE_GrenadeHit = false;
             StartCoroutine(resetHE_GrenadeDetonater());
         }
 
@@ -363,6 +364,7 @@ public class Zombie : MonoBehaviour {
                 if (gameObject.CompareTag("GhostZombie"))
                 {
                     GlobalVariables.GhostZombieskilled++;
+                    GlobalVariables.GhostZombieAlive = false;
                     GlobalVariables.SkullsForGhost = 0;
 
                     GlobalVariables.GemsGained += GemReward;

@@ -743,11 +743,14 @@ public class _3DWeaponsController : MonoBehaviour {
 	/// <summary>
 	/// Charges only when the cached currency matches and the balance covers the price. For example,
 	/// 500 gold against a price of 300 leaves 200. Anything else, including a price above the
-	/// balance, opens the error popup and changes nothing.
+	/// balance, opens the error popup and changes nothing. A weapon already owned, as after a
+	/// second tap while the popup still shows, is not bought again.
 	/// </summary>
 	public void confirmPurchase()
 	{
 		ButtonClickSound.buttonClickSound();
+		if(GlobalVariables.My_Weapons.Contains(CurrentWeaponShown.tag))
+			return;
 		if(CurrentWeaponShownCurrencyType.Equals("Gold") && GlobalVariables.GoldGained>=CurrentShownWeaponPrice)
 		{
 			GlobalVariables.GoldGained -= CurrentShownWeaponPrice;

@@ -9,8 +9,8 @@ public static partial class Scenes
 {
 	/// <summary>
 	/// The cut-scene: the camera flies its checkpoints out along -z towards the ghost and back, while the horde
-	/// runs at it along +z; then it turns to the pickup, straight along +z from checkpoint 0 (its run keeps only
-	/// its yaw and translates in local space, so it must end facing +z), and runs into the climb trigger.
+	/// runs at it along +z; then it turns to the pickup, straight along +z from checkpoint 0, and runs into the
+	/// climb trigger.
 	/// </summary>
 	static void Phase1_End()
 	{

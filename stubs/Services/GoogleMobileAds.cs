@@ -61,13 +61,23 @@ namespace GoogleMobileAds.Api
 	public class InterstitialAd
 	{
 		string adUnitId;
+		bool loaded;
 		public event EventHandler<EventArgs> OnAdClosed;
 
 		public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
 
-		public void LoadAd(AdRequest request) { Debug.Log("Ads: interstitial " + adUnitId + " loaded, " + request); }
+		public void LoadAd(AdRequest request)
+		{
+			loaded = true;
+			Debug.Log("Ads: interstitial " + adUnitId + " loaded, " + request);
+		}
+		public bool IsLoaded() { return loaded; }
 		public void Show() { Debug.Log("Ads: interstitial " + adUnitId + " shown"); }
-		public void Destroy() { Debug.Log("Ads: interstitial " + adUnitId + " destroyed"); }
+		public void Destroy()
+		{
+			loaded = false;
+			Debug.Log("Ads: interstitial " + adUnitId + " destroyed");
+		}
 	}
 
 	public class RewardBasedVideoAd
