@@ -56,7 +56,8 @@ public class FacebookTests
 	public void AcceptingAGiftCreditsItDeletesTheRequestAndRemovesTheRow()
 	{
 		LoggedIn();
-		Assert.DoesNotContain("Exception", Launch.Printed("click AcceptButton", "frames 1"));
+		// Accepted as the inbox opens, while its pictures still load.
+		Assert.DoesNotContain("Exception", Launch.Printed("load MainMenu", "frames 1", "click AcceptButton", "frames 10"));
 		Assert.Equal(50, PlayerPrefs.GetInt("GoldGained"));
 		Assert.DoesNotContain("req1", File.ReadAllText("facebook.json"));
 		Assert.Contains("req4", File.ReadAllText("facebook.json"));

@@ -60,11 +60,19 @@ public static class FacebookRequestConstants {
 			});
 	}
 
+	/// <summary>
+	/// The row's request goes with it, so the request lists stay in line with the rows that
+	/// LoadImages gives pictures.
+	/// </summary>
 	static void removeInboxRow(GameObject row) {
 		int i = FacebookScreenRequestPanelCreator.InboxPanels.IndexOf (row);
 		if (i >= 0) {
 			FacebookScreenRequestPanelCreator.InboxPanels.RemoveAt (i);
 			FacebookScreenRequestPanelCreator.InboxPanels_data.RemoveAt (i);
+			FaceBookStuff.AppRequests_Gift1_Friend_Name.RemoveAt (i);
+			FaceBookStuff.AppRequests_Gift1_Friend_ID.RemoveAt (i);
+			FaceBookStuff.AppRequests_Gift1_Delete_ID.RemoveAt (i);
+			FaceBookStuff.AppRequests_Gift1_Data.RemoveAt (i);
 		}
 		Object.Destroy (row);
 	}
