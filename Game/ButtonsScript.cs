@@ -68,9 +68,9 @@ public class ButtonsScript : MonoBehaviour
 		LoadingCanvas = GameObject.Find ("LoadingCanvas");
         FacebookConfirmationPanel = GameObject.Find("FacebookConfirmationPanel");
         FacebookConfirmationPanel.SetActive(false);
-        ConfirmationErrorPanel = GameObject.Find("ConfirmationErrorPanel"); ;
+        ConfirmationErrorPanel = GameObject.Find("ConfirmationErrorPanel");
 		ConfirmationErrorPanel.SetActive (false);
-        ConfirmationErrorPanelDimimg = GameObject.Find("ConfirmationErrorPanelDiming"); ;
+        ConfirmationErrorPanelDimimg = GameObject.Find("ConfirmationErrorPanelDiming");
         ConfirmationErrorPanelDimimgText = GameObject.Find("ErrorText");
         ConfirmationErrorPanelDimimg.SetActive(false);
 		SensitivitySlider = GameObject.Find ("SensitivitySlider");
@@ -212,9 +212,9 @@ public class ButtonsScript : MonoBehaviour
 
 		// Weapons and the price and ammo arrays are parallel, so one index from Weapons selects
 		// the matching entry in each of them.
-		int num = System.Array.IndexOf (GlobalConstants.Weapons, WeaponForInGameBuy);
+		int weaponIndex = System.Array.IndexOf (GlobalConstants.Weapons, WeaponForInGameBuy);
 		BuyAmmoTitleText.GetComponent<Text> ().text = WeaponForInGameBuy;
-		BuyAmmoPriceText.GetComponent<Text> ().text = GlobalConstants.Weapons_Bullets_MagazinePrice [num].ToString();
+		BuyAmmoPriceText.GetComponent<Text> ().text = GlobalConstants.Weapons_Bullets_MagazinePrice [weaponIndex].ToString();
 		BuyAmmoTotalGoldText.GetComponent<Text> ().text = GlobalVariables.GoldGained.ToString();
 		// Grenades are bought one at a time into the ammo count. Every other weapon is bought a
 		// whole magazine at a time.
@@ -236,20 +236,20 @@ public class ButtonsScript : MonoBehaviour
 	public void inGameBuyFinally()
 	{
 		ButtonClickSound.buttonClickSound ();
-		int num = System.Array.IndexOf (GlobalConstants.Weapons, WeaponForInGameBuy);
+		int weaponIndex = System.Array.IndexOf (GlobalConstants.Weapons, WeaponForInGameBuy);
 
 		// Gold is deducted only after this check, so a purchase never takes the balance below zero
 		// when prices are non-negative.
-		if (GlobalVariables.GoldGained >= GlobalConstants.Weapons_Bullets_MagazinePrice [num]) {
+		if (GlobalVariables.GoldGained >= GlobalConstants.Weapons_Bullets_MagazinePrice [weaponIndex]) {
 			if (WeaponForInGameBuy.Equals ("HE_Grenade")) {
-				GlobalVariables.Weapon_AmmoWeHave [num]++;
-				GlobalVariables.GoldGained -= GlobalConstants.Weapons_Bullets_MagazinePrice [num];
+				GlobalVariables.Weapon_AmmoWeHave [weaponIndex]++;
+				GlobalVariables.GoldGained -= GlobalConstants.Weapons_Bullets_MagazinePrice [weaponIndex];
 				BuyAmmoPanel.GetComponent<AudioSource> ().Play ();
 				GlobalVariables.saveResources ();
 				BuyAmmoTotalGoldText.GetComponent<Text> ().text = GlobalVariables.GoldGained.ToString ();
 			} else {
-				GlobalVariables.Weapons_Bullets_MagazinesInStart [num]++;
-				GlobalVariables.GoldGained -= GlobalConstants.Weapons_Bullets_MagazinePrice [num];
+				GlobalVariables.Weapons_Bullets_MagazinesInStart [weaponIndex]++;
+				GlobalVariables.GoldGained -= GlobalConstants.Weapons_Bullets_MagazinePrice [weaponIndex];
 				BuyAmmoPanel.GetComponent<AudioSource> ().Play ();
 				GlobalVariables.saveResources ();
 				BuyAmmoTotalGoldText.GetComponent<Text> ().text = GlobalVariables.GoldGained.ToString ();
@@ -338,21 +338,21 @@ public class ButtonsScript : MonoBehaviour
 	{
 		// The active weapon's tag has to match an entry in GlobalConstants.Weapons, because that
 		// index is reused for the price and ammo arrays.
-		int num = System.Array.IndexOf (GlobalConstants.Weapons, GlobalVariables.ActiveWeapon.tag);
-		if (GlobalVariables.GoldGained >= GlobalConstants.Weapons_Bullets_MagazinePrice [num]) {
+		int weaponIndex = System.Array.IndexOf (GlobalConstants.Weapons, GlobalVariables.ActiveWeapon.tag);
+		if (GlobalVariables.GoldGained >= GlobalConstants.Weapons_Bullets_MagazinePrice [weaponIndex]) {
 			if (GlobalVariables.ActiveWeapon.tag.Equals ("HE_Grenade")) {
-				GlobalVariables.Weapon_AmmoWeHave [num]++;
-				GlobalVariables.GoldGained -= GlobalConstants.Weapons_Bullets_MagazinePrice [num];
+				GlobalVariables.Weapon_AmmoWeHave [weaponIndex]++;
+				GlobalVariables.GoldGained -= GlobalConstants.Weapons_Bullets_MagazinePrice [weaponIndex];
 				MainCanvas.GetComponent<AudioSource> ().Play ();
 				GlobalVariables.saveResources ();
-				AmmoGrenadeText.GetComponent<Text> ().text = GlobalVariables.Weapon_AmmoWeHave [num].ToString();
+				AmmoGrenadeText.GetComponent<Text> ().text = GlobalVariables.Weapon_AmmoWeHave [weaponIndex].ToString();
 				BuyAmmoTotalGoldText.GetComponent<Text> ().text = GlobalVariables.GoldGained.ToString();
 			} else {
-				GlobalVariables.Weapons_Bullets_MagazinesInStart [num]++;
-				GlobalVariables.GoldGained -= GlobalConstants.Weapons_Bullets_MagazinePrice [num];
+				GlobalVariables.Weapons_Bullets_MagazinesInStart [weaponIndex]++;
+				GlobalVariables.GoldGained -= GlobalConstants.Weapons_Bullets_MagazinePrice [weaponIndex];
 				MainCanvas.GetComponent<AudioSource> ().Play ();
 				GlobalVariables.saveResources ();
-				MagazineText.GetComponent<Text> ().text = GlobalVariables.Weapons_Bullets_MagazinesInStart [num].ToString();
+				MagazineText.GetComponent<Text> ().text = GlobalVariables.Weapons_Bullets_MagazinesInStart [weaponIndex].ToString();
 				BuyAmmoTotalGoldText.GetComponent<Text> ().text = GlobalVariables.GoldGained.ToString();
 			}
 
