@@ -24,7 +24,7 @@ public class RayCastShooting : MonoBehaviour {
 	private Vector3 linetransform4;
 	private Vector3 linetransform5;
 
-	private GameObject SoreAtGameover;
+	private GameObject SkullsAtGameover;
 	private GameObject GoldAtGameover;
 	private GameObject GemsAtGameover;
 
@@ -63,7 +63,7 @@ public class RayCastShooting : MonoBehaviour {
 		delayTime = GlobalConstants.Weapons_Fire_DelayTime [0];
 		GlobalVariables.Pause = false;
 
-		SoreAtGameover = GameObject.Find("UrSkulls");
+		SkullsAtGameover = GameObject.Find("UrSkulls");
 		GoldAtGameover = GameObject.Find("UrGold");
 		GemsAtGameover = GameObject.Find("UrGems");
 
@@ -144,7 +144,7 @@ public class RayCastShooting : MonoBehaviour {
 		if (AmmoTimer <= 0 && AmmoCanvasEnabled) {
 			EmptyAmmoCanvas.GetComponent<Canvas> ().enabled = false;
 			GameOverCanvas.GetComponent<Canvas> ().enabled = true;
-			SoreAtGameover.GetComponent<Text>().text = GlobalVariables.SkullsGained.ToString();
+			SkullsAtGameover.GetComponent<Text>().text = GlobalVariables.SkullsGained.ToString();
 			GoldAtGameover.GetComponent<Text>().text = GlobalVariables.GoldGained.ToString();
 			GemsAtGameover.GetComponent<Text>().text = GlobalVariables.GemsGained.ToString();
 			// Restores normal time because the empty-ammo step froze it at zero.
@@ -518,8 +518,8 @@ public void reloadPump(){
 					yield return null;
 			}
 			BuyButtonInGame.GetComponent<Animator>().enabled = false;
-				// AmmoCanvasEnabled is cleared only by unshown code, treated here as a purchase; a
-				// purchase leads into the 3-2-1 resume.
+				// A purchase in the buy window clears AmmoCanvasEnabled and leads into the 3-2-1
+				// resume.
 				if (!AmmoCanvasEnabled) {
 					Debug.Log ("Bought Something");
 					EmptyAmmoCanvas.GetComponent<Canvas> ().enabled = false;
