@@ -33,7 +33,7 @@ public class FacebookScreenRequestPanelCreator : MonoBehaviour {
 				for (int i=InboxPanels.Count; i < FaceBookStuff.AppRequests_Gift1_Friend_Name.Count; i++) {
 					// A request whose data matches neither value gets no panel and no tag.
 					if (FaceBookStuff.AppRequests_Gift1_Data[i].Equals(FaceBookStuff.AppRequest_Gift1_DataInReceiveRequest)) {
-						GameObject newPanel = (GameObject)Instantiate (Resources.Load("FacebookRequestsGartanor/Prefabs/RequestPanel") as GameObject);
+						GameObject newPanel = Instantiate (Resources.Load("FacebookRequestsGartanor/Prefabs/RequestPanel") as GameObject);
 						RequestPanelScript panel = newPanel.GetComponent<RequestPanelScript>();
 						InboxPanels.Add(newPanel);
 
@@ -61,7 +61,7 @@ public class FacebookScreenRequestPanelCreator : MonoBehaviour {
 						
 				}
 				else if (FaceBookStuff.AppRequests_Gift1_Data[i].Equals(FaceBookStuff.AppRequest_Gift1_DataInSentRequest)) {
-						GameObject newPanel = (GameObject)Instantiate (Resources.Load("FacebookRequestsGartanor/Prefabs/SendRequestedItemPanel") as GameObject);
+						GameObject newPanel = Instantiate (Resources.Load("FacebookRequestsGartanor/Prefabs/SendRequestedItemPanel") as GameObject);
 						SendRequestedItemScript panel = newPanel.GetComponent<SendRequestedItemScript>();
 						InboxPanels.Add(newPanel);
 

@@ -84,7 +84,7 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 				}
 			}
 			if (!matched) {
-				GameObject newCheckPanel = (GameObject)Instantiate (Resources.Load ("FacebookRequestsGartanor/Prefabs/FriendListToggle") as GameObject);
+				GameObject newCheckPanel = Instantiate (Resources.Load ("FacebookRequestsGartanor/Prefabs/FriendListToggle") as GameObject);
 				FriendListToggleScript check = newCheckPanel.GetComponent<FriendListToggleScript> ();
 
 				check.FriendNameText.text = FaceBookStuff.Game_Friend_Name [i];
@@ -126,7 +126,7 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 	IEnumerator buildAllCheckBoxList() {
 		//all friends first
 		for (int i = 0; i < FacebookRequestConstants.numOfTotalFriends; i++) {
-			GameObject newCheckPanel = (GameObject)Instantiate (Resources.Load ("FacebookRequestsGartanor/Prefabs/FriendListToggle") as GameObject);
+			GameObject newCheckPanel = Instantiate (Resources.Load ("FacebookRequestsGartanor/Prefabs/FriendListToggle") as GameObject);
 			FriendListToggleScript check = newCheckPanel.GetComponent<FriendListToggleScript> ();
 
 			check.FriendNameText.text = FaceBookStuff.Invitable_Friend_Name [i];
@@ -162,7 +162,7 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 				}
 			}
 			if (!matched) {
-				GameObject newCheckPanel = (GameObject)Instantiate (Resources.Load ("FacebookRequestsGartanor/Prefabs/FriendListToggle") as GameObject);
+				GameObject newCheckPanel = Instantiate (Resources.Load ("FacebookRequestsGartanor/Prefabs/FriendListToggle") as GameObject);
 				FriendListToggleScript check = newCheckPanel.GetComponent<FriendListToggleScript> ();
 
 				check.FriendNameText.text = FaceBookStuff.Game_Friend_Name [i];
@@ -174,10 +174,9 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 				newCheckPanel.transform.parent = AllFriendsListCheckboxPanel.transform;
 				newCheckPanel.transform.localScale = new Vector3 (1, 1, 1);
 				newCheckPanel.name = check.FriendNameText.text;
-				int temp = FacebookRequestConstants.numOfTotalFriends;
 				// The 25 cut counts positions across the combined list. With 20 invitable friends,
 				// game friend i=5 is position 25 and starts unchecked.
-				if (temp + i >= 25) {
+				if (FacebookRequestConstants.numOfTotalFriends + i >= 25) {
 					newCheckPanel.GetComponent<Toggle> ().isOn = false;
 				}
 
@@ -210,7 +209,7 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 					// While 6 downloads are in flight, this checks again once a second.
 					if (GameImagesToDownload <= 5) {
 						GameImagesToDownload += 1;
-						StaticCoroutine.DoCoroutine (buildGameCheckBoxListImages2 (i, null, null), null);
+						StaticCoroutine.DoCoroutine (loadGameFriendImage (i, null, null), null);
 						break;
 					}
 					yield return new WaitForSeconds(1);
@@ -227,22 +226,22 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 			while (true) {
 				if (AllImagesToDownload <= 5) {
 					AllImagesToDownload += 1;
-					StaticCoroutine.DoCoroutine (buildAllGameCheckBoxListImages2 (i, null, null), null);
+					StaticCoroutine.DoCoroutine (loadInvitableFriendImage (i, null, null), null);
 					break;
 				}
 				yield return new WaitForSeconds(1);
 			}
 		}
 
-		int tempnum = (FacebookRequestConstants.numOfGameFriends + FacebookRequestConstants.numOfTotalFriends);
-		// i is a combined position, and tempp maps it back to a game friend index. For example,
-		// with numOfTotalFriends 40, i=42 gives game friend 2.
-		for (int i = FacebookRequestConstants.numOfTotalFriends; i < tempnum; i++) {
-			int tempp = i - FacebookRequestConstants.numOfTotalFriends;
+		int combinedCount = FacebookRequestConstants.numOfGameFriends + FacebookRequestConstants.numOfTotalFriends;
+		// i is a combined position, and gameFriendIndex maps it back to a game friend index. For
+		// example, with numOfTotalFriends 40, i=42 gives game friend 2.
+		for (int i = FacebookRequestConstants.numOfTotalFriends; i < combinedCount; i++) {
+			int gameFriendIndex = i - FacebookRequestConstants.numOfTotalFriends;
 			bool matched = false;
 			//don't add game friends already sent them a request
 			for (int j = 0; j < FacebookRequestConstants.RequestSentTo_GameFriends.Count; j++) {
-				if (FacebookRequestConstants.RequestSentTo_GameFriends [j].Equals (FaceBookStuff.Game_Friend_ID [tempp])) {
+				if (FacebookRequestConstants.RequestSentTo_GameFriends [j].Equals (FaceBookStuff.Game_Friend_ID [gameFriendIndex])) {
 					matched = true;
 					break;
 				}
@@ -251,7 +250,7 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 				while (true) {
 					if (AllImagesToDownload <= 5) {
 						AllImagesToDownload += 1;
-						StaticCoroutine.DoCoroutine (buildAllGameCheckBoxListImages3 (i, null, null), null);
+						StaticCoroutine.DoCoroutine (loadAllListGameFriendImage (i, null, null), null);
 						break;
 					}
 					yield return new WaitForSeconds (1);
@@ -266,7 +265,7 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 	/// Loads one game friend's picture by the id in GameFriendsJSON at index i. On a first error
 	/// another attempt for the same index is started, counted as a download of its own.
 	/// </summary>
-	static IEnumerator buildGameCheckBoxListImages2(int i, string path = null, Action<string> onComplete = null, bool retry = false) {
+	static IEnumerator loadGameFriendImage(int i, string path = null, Action<string> onComplete = null, bool retry = false) {
 		SimpleJSON.JSONNode id = FaceBookStuff.GameFriendsJSON ["data"] [i] ["id"];
 		string photoURL = "https://graph.facebook.com/" + (string)id + "/picture?type=square&height=64&width=64";
 		WWW www = new WWW(photoURL);
@@ -277,7 +276,7 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 		} else {
 			if (!retry) {
 				GameImagesToDownload += 1;
-				StaticCoroutine.DoCoroutine (buildGameCheckBoxListImages2 (i, null, null, true), null);
+				StaticCoroutine.DoCoroutine (loadGameFriendImage (i, null, null, true), null);
 			}
 			Debug.Log(www.error);
 		}
@@ -297,7 +296,7 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 
 	}
 
-	static IEnumerator buildAllGameCheckBoxListImages2(int i, string path = null, Action<string> onComplete = null, bool retry = false) {
+	static IEnumerator loadInvitableFriendImage(int i, string path = null, Action<string> onComplete = null, bool retry = false) {
 		// An invitable friend's picture comes from the URL in its JSON entry, not from the graph
 		// picture URL built by id.
 		SimpleJSON.JSONNode photoURL = FaceBookStuff.InvitableFriendsJSON ["data"] [i] ["picture"] ["data"] ["url"];
@@ -309,7 +308,7 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 		} else {
 			if (!retry) {
 				AllImagesToDownload += 1;
-				StaticCoroutine.DoCoroutine (buildAllGameCheckBoxListImages2 (i, null, null, true), null);
+				StaticCoroutine.DoCoroutine (loadInvitableFriendImage (i, null, null, true), null);
 			}
 			Debug.Log(www.error);
 		}
@@ -326,7 +325,7 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 	
 	}
 
-	static IEnumerator buildAllGameCheckBoxListImages3(int i, string path = null, Action<string> onComplete = null, bool retry = false) {
+	static IEnumerator loadAllListGameFriendImage(int i, string path = null, Action<string> onComplete = null, bool retry = false) {
 		// i is a combined position. The JSON index subtracts numOfTotalFriends, while the row
 		// lookup uses i unchanged.
 		SimpleJSON.JSONNode id = FaceBookStuff.GameFriendsJSON ["data"] [i - FacebookRequestConstants.numOfTotalFriends] ["id"];
@@ -339,7 +338,7 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 		} else {
 			if (!retry) {
 				AllImagesToDownload += 1;
-				StaticCoroutine.DoCoroutine (buildAllGameCheckBoxListImages3 (i, null, null, true), null);
+				StaticCoroutine.DoCoroutine (loadAllListGameFriendImage (i, null, null, true), null);
 			}
 			Debug.Log(www.error);
 		}
