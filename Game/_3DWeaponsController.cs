@@ -319,7 +319,7 @@ public class _3DWeaponsController : MonoBehaviour {
 		}
 		else if(Special)
 		{
-			chooseSpecial(true);
+			specialWeapons(true);
 		}
 		// Specs are refreshed after the carousel step so the bars describe the newly shown model.
 		setWeaponSpecsAmmo();
@@ -339,7 +339,7 @@ public class _3DWeaponsController : MonoBehaviour {
 		}
 		else if(Special)
 		{
-			chooseSpecial(false);
+			specialWeapons(false);
 		}
 		setWeaponSpecsAmmo();
 	}
@@ -483,7 +483,7 @@ public class _3DWeaponsController : MonoBehaviour {
 	/// Special cycle moving left: HE GRENADE -&gt; ROCKET LAUNCHER -&gt; SMOKE GRENADE -&gt; HE
 	/// GRENADE. Moving right runs it in reverse.
 	/// </summary>
-	private void chooseSpecial(bool MoveLeft)
+	private void specialWeapons(bool MoveLeft)
 	{
 		if(MoveLeft)
 		{
@@ -724,7 +724,7 @@ public class _3DWeaponsController : MonoBehaviour {
 
 		ConfirmPurchasePanel.SetActive(true);
 		ConfirmPurchasePanel.GetComponent<Animation>().Play("PopUp");
-		BWeaponNameText.text = CurrentWeaponShown.name.ToString();
+		BWeaponNameText.text = CurrentWeaponShown.name;
 
 		if(CurrentWeaponShownCurrencyType.Equals("Gold"))
 		{
@@ -876,7 +876,7 @@ public class _3DWeaponsController : MonoBehaviour {
 		BuyAmmoPanel.SetActive(true);
 		BuyAmmoPanel.GetComponent<Animation>().Play("PopUp");
 		int WNum = Array.IndexOf(GlobalConstants.Weapons,CurrentWeaponShown.tag);
-		BuyAmmoTitleText.GetComponent<Text>().text = CurrentWeaponShown.name.ToString();
+		BuyAmmoTitleText.GetComponent<Text>().text = CurrentWeaponShown.name;
 		BuyAmmoPriceText.GetComponent<Text>().text = GlobalConstants.Weapons_Bullets_MagazinePrice[WNum].ToString();
 		BuyAmmoTotalGoldText.GetComponent<Text>().text = GlobalVariables.GoldGained.ToString();
 		if(CurrentWeaponShown.tag.Equals("HE_Grenade"))
