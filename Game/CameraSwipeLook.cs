@@ -18,8 +18,7 @@ public class CameraSwipeLook : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        Quaternion x = transform.rotation;
-        Debug.Log(x.x);
+        Debug.Log(transform.rotation.x);
         transform.Rotate(-Input.GetAxis("Mouse Y") * 2, 0,0);
         playerCharacter.transform.Rotate(0, Input.GetAxis("Mouse X") * 2, 0);
         // With two fingers down, the camera's rotation is reset each frame, dropping any pitch

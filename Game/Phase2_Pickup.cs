@@ -33,11 +33,8 @@ public class Phase2_Pickup : MonoBehaviour {
 
 		for (int i = 1; i <=167; i++) //This is 167 as there are 167 Checkpoint objects from the ERoads3D Path
 		{
-			string sb = "Cube (";
-			sb += i.ToString();
-			sb += ")";
 			// Objects must be named "Cube (1)" to "Cube (167)"; a missing name adds a null entry.
-			Checkpoints.Add(GameObject.Find(sb));
+			Checkpoints.Add(GameObject.Find("Cube (" + i + ")"));
 		}
 		CpCount=Checkpoints.Count;
 		Debug.Log(CpCount);
@@ -57,10 +54,10 @@ public class Phase2_Pickup : MonoBehaviour {
 		// - 167 = 0 first, and movement stops at 0.
 		if (!GlobalVariables.GamePause && !GlobalVariables.GameOver && CpCount>0) {
 			//Make the vehicle rotate Lerp it towards the direction it needed to face.
-			float DeltaAngle = Checkpoints[Checkpoints.Count-CpCount].transform.eulerAngles.y;
+			float TargetAngle = Checkpoints[Checkpoints.Count-CpCount].transform.eulerAngles.y;
 			float CurrentAngle = transform.eulerAngles.y;
 			// LerpAngle wraps around 360, so 350 towards 10 turns through 0.
-			transform.eulerAngles = new Vector3(transform.eulerAngles.x,Mathf.LerpAngle(CurrentAngle,DeltaAngle,2*Time.deltaTime),transform.eulerAngles.z);
+			transform.eulerAngles = new Vector3(transform.eulerAngles.x,Mathf.LerpAngle(CurrentAngle,TargetAngle,2*Time.deltaTime),transform.eulerAngles.z);
 
 			//Move the vehicle
 			transform.position = Vector3.MoveTowards(transform.position,new Vector3(Checkpoints[Checkpoints.Count-CpCount].transform.position.x,transform.position.y,Checkpoints[Checkpoints.Count-CpCount].transform.position.z),5*Time.deltaTime);

@@ -33,7 +33,7 @@ public class Zombie : MonoBehaviour {
     string[] ClimbAnimations = { "Climb" };
     bool DeathAnimationPlayed = false;
     bool ClimbAnimationPlayed = false;
-    GameObject Alive; // Empty object in scene
+    GameObject Spawner; // Empty object in scene
 
     Rigidbody rb;
 
@@ -54,8 +54,8 @@ public class Zombie : MonoBehaviour {
         GraveYard = GameObject.Find("GraveYard");
         rb = transform.GetComponent<Rigidbody>();
 
-        Alive = GameObject.Find("InstantiateZombies");
-        Alive.GetComponent<AudioSource>().Play();
+        Spawner = GameObject.Find("InstantiateZombies");
+        Spawner.GetComponent<AudioSource>().Play();
 
         Player = GameObject.Find("ForZombie");
         animator = transform.GetComponent<Animator>();
@@ -223,10 +223,9 @@ public class Zombie : MonoBehaviour {
             }// Ghostzombie later creates ghosrs which don't have a death flag. And they need to find grave yard once they're instantiated, stop them from doing just this
             else if (gameObject.CompareTag("GhostZombie"))
             {
-                // Once dead, only ghosts keep moving, heading to the graveyard at a fixed speed of
-                // 5.
+                // Once dead, only ghosts keep moving, heading to the graveyard at the run speed.
                 transform.LookAt(new Vector3(GraveYard.transform.position.x, transform.position.y, GraveYard.transform.position.z));
-                transform.Translate(myTransformForward * Time.deltaTime * 5);
+                transform.Translate(myTransformForward * Time.deltaTime * RunSpeed);
             }
 
         }
