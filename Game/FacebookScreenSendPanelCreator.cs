@@ -300,7 +300,7 @@ public class FacebookScreenSendPanelCreator : MonoBehaviour {
 		// An invitable friend's picture comes from the URL in its JSON entry, not from the graph
 		// picture URL built by id.
 		SimpleJSON.JSONNode photoURL = FaceBookStuff.InvitableFriendsJSON ["data"] [i] ["picture"] ["data"] ["url"];
-		WWW www = new WWW((string)photoURL);
+		WWW www = new WWW(photoURL);
 		yield return www;
 		Texture2D profilePic = Texture2D.whiteTexture;
 		if (String.IsNullOrEmpty(www.error)) {
