@@ -33,7 +33,7 @@ public class Zombie : MonoBehaviour {
     string[] ClimbAnimations = { "Climb" };
     bool DeathAnimationPlayed = false;
     bool ClimbAnimationPlayed = false;
-    GameObject Spawner; // Empty object in scene
+    GameObject Spawner; // The scene's InstantiateZombies object
 
     Rigidbody rb;
 
